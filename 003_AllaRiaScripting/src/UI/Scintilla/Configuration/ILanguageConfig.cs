@@ -1,0 +1,3 @@
+namespace AllaRia.Scripting.UI.Scintilla.Configuration
+{
+}
