@@ -1,0 +1,9 @@
+using System;
+using Xunit;
+
+namespace DALNORA.Tests
+{
+	public class CoreTests
+	{
+	}
+}
