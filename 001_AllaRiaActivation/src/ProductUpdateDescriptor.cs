@@ -26,7 +26,8 @@ namespace AllaRia.Activation
 			Unknown = -1,
 			NewVersion = 1,
 			Upgrade = 2,
-			Hotfix = 3
+			Hotfix = 3,
+			NewInstall = 4
 		}
 
 

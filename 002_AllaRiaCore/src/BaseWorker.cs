@@ -50,9 +50,9 @@ namespace AllaRia.Core
 			// twice.
 			if (Thread.CurrentThread.Name == null)
 			{
-				if (e is INamedObject)
+				if (e.Argument is INamedObject)
 				{
-					Thread.CurrentThread.Name = ((INamedObject)e).Name;
+					Thread.CurrentThread.Name = ((INamedObject)e.Argument).Name;
 				}
 				else
 				{

@@ -55,7 +55,7 @@ namespace AllaRia.Core
             while (ex.InnerException != null)
             {
                 ex = ex.InnerException;
-                err += Environment.NewLine;
+                err += System.Environment.NewLine;
                 err += ex.Message;
             }
 

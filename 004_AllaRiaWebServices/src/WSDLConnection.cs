@@ -215,8 +215,7 @@ namespace AllaRia.WebServices {
 
         /// <summary>
         /// Runs on its own thread and polls the shim every 10 ms until it reports Ended or
-        /// Cancelled. There is no timeout, so a shim that never reaches either state keeps this
-        /// thread alive.
+        /// Cancelled. There is no timeout; every run of the shim ends in one of the two.
         /// </summary>
         public void WaitForExecution(object data) {
             string execModuleName = data == null ? "Unknown" : data.ToString();

@@ -60,6 +60,10 @@ namespace AllaRia.WebServices
             {
                 req.Proxy = proxyInfo.Create();
             }
+            if(ignoreSSLErrors && req is HttpWebRequest)
+            {
+                ((HttpWebRequest)req).ServerCertificateValidationCallback = new SSLBadCertValidator(true).VerifyWSDLCert;
+            }
             WebResponse resp = null;
 
             resp = req.GetResponse();

@@ -277,13 +277,26 @@ namespace AllaRia.WebServices
 			}
 		}
 
+		/// <summary>
+		/// The arguments arrive as a binary-serialized object array; null means none.
+		/// </summary>
 		public void ExecuteMethod( IWSConnection conn, string methodName, byte[] binaryArgs )
 		{
+			object[] args = null;
+			if( binaryArgs != null )
+			{
+				using( System.IO.MemoryStream ms = new System.IO.MemoryStream( binaryArgs ) )
+				{
+					args = (object[]) new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize( ms );
+				}
+			}
+			ExecuteMethod( conn, methodName, args );
 		}
 
 		/// <summary>
 		/// An empty or whitespace name, or one missing from MethodDefinitions, is reported in a
-		/// message box and ignored. Methods with an alias are looked up by that alias.
+		/// message box and the run is marked Cancelled. Methods with an alias are looked up by that
+		/// alias.
 		/// </summary>
 		public void ExecuteMethod( IWSConnection conn, string methodName, object[] args )
 		{
@@ -291,6 +304,7 @@ namespace AllaRia.WebServices
 			if( methodName == null || methodName.Trim().Length == 0 )
 			{
 				MessageBoxProvider.Instance.Show( "Please select a valid method to execute." , "Invalid Method");
+				ExecStatus = ExecutionStatus.Cancelled;
 				return;
 			}
 
@@ -298,6 +312,7 @@ namespace AllaRia.WebServices
 			if( !MethodAccessor.MethodDefinitions.ContainsKey( methodName ) )
 			{
 				MessageBoxProvider.Instance.Show( string.Format( "The requested method '{0}' was not found.", methodName ), "Missing Method" );
+				ExecStatus = ExecutionStatus.Cancelled;
 				return;
 			}
 

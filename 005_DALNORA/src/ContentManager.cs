@@ -67,10 +67,10 @@ namespace DALNORA {
 					imgDisp.Image = (System.Drawing.Image)content;
 				else imgDisp.SetImage((byte[])content);
 				renderers.Add(imgDisp);
-			} else if (Detector.IsContentType(type, ContentType.DataSet) && !Detector.IsContentType(type, ContentType.Xml)) {  
+			} else if (Detector.IsContentType(type, ContentType.DataSet) && !Detector.IsContentType(type, ContentType.XML)) {  
               //pure dataset
                 renderers.Add(this.CreateDSViewer((DataSet)content));
-			} else if (Detector.IsContentType(type, ContentType.DataSet) && Detector.IsContentType(type, ContentType.Xml) && Program.AppSettings.ShowXMLDSinGrid) {
+			} else if (Detector.IsContentType(type, ContentType.DataSet) && Detector.IsContentType(type, ContentType.XML) && Program.AppSettings.ShowXMLDSinGrid) {
                 //an xml string that can be parsed into a dataset
                 DataSet ds = new DataSet();
 				try {
@@ -90,9 +90,9 @@ namespace DALNORA {
                 }
                 renderers.Add(CreateWebViewer(content, true));
 			}
-			else if (Detector.IsContentType(type, ContentType.Html) || Detector.IsContentType(type, ContentType.Xml)) {
+			else if (Detector.IsContentType(type, ContentType.HTML) || Detector.IsContentType(type, ContentType.XML)) {
                 //html or xml string
-				renderers.Add(CreateWebViewer(content, Detector.IsContentType(type, ContentType.Xml)));
+				renderers.Add(CreateWebViewer(content, Detector.IsContentType(type, ContentType.XML)));
 			} else if (Detector.IsContentType(type, ContentType.Text)) {
                 WebBrowser renderer = new WebBrowser();
                 if (content == null) {
@@ -174,7 +174,7 @@ namespace DALNORA {
         public string GetFormattedText(object content, IWSConnection conn, string method, bool hilight) {
             HTMLRendererForText txtRenderer = new HTMLRendererForText();
             txtRenderer.UseInternalStyling = true;
-            return txtRenderer.Render(content);
+            return txtRenderer.Render(new object[] { content });
         }
 
         public string GetStatistics(object content, IWSConnection conn, string method, string soapRequest, string soapResponse,
@@ -308,7 +308,7 @@ namespace DALNORA {
                 this._exRenderer = new HTMLRendererForException(true);
             }
             this._exRenderer.UseInternalStyling = false;
-            html.Append(this._exRenderer.Render(ex));
+            html.Append(this._exRenderer.Render(new object[] { ex }));
             return html.ToString();
         }
 

@@ -28,7 +28,7 @@ namespace DALNORA
         /// When Called, opens the database connection manager.
         /// </summary>
         /// <returns>Always null; the main window handles the connections.</returns>
-        public override Control OnCreateNew()
+        public override Control OnCreateNew(string filename)
         {
             // Create the connect ionmanager.
             Program.MainWindow.OnDefineDBConnections();

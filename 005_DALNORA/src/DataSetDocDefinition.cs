@@ -35,7 +35,7 @@ namespace DALNORA
         /// When Called, creates a new empty dataset document ready for editing.
         /// </summary>
         /// <returns>The new empty document for editing or null if it was not possible to create the doc.</returns>
-        public override Control OnCreateNew()
+        public override Control OnCreateNew(string filename)
         {
 
             // Create a new document.

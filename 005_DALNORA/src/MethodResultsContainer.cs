@@ -327,7 +327,7 @@ namespace DALNORA
 		/// Perform a save operation.
 		/// </summary>
 		/// <returns></returns>
-		public bool DoSave()
+		public bool DoSave(bool saveAs)
 		{
 			// A browser view opens its own Save As dialog. Otherwise the save is handed to a
 			// visible data set editor, and anything else returns false.
@@ -344,7 +344,7 @@ namespace DALNORA
 				{
 					AllaRia.Core.Data.DataSetEditorControl editor = (AllaRia.Core.Data.DataSetEditorControl)this.FormattedResults;
 
-					return editor.DoSave();
+					return editor.DoSave(saveAs);
 				}
 			}
 			return false;

@@ -7,7 +7,6 @@ using AllaRia.Core.Constants;
 using AllaRia.Activation;
 using DALNORA.Activation;
 using AllaRia.WebServices;
-using DALNORA.Cache;
 using AllaRia.WebServices.ProxyGen;
 using AllaRia.WebServices.Security;
 using AllaRia.Core.Controls.UIEditors;
@@ -49,7 +48,7 @@ namespace DALNORA
             // The single-instance check reads the registry; when no value is stored it defaults to
             // true, so a fresh install runs as a machine-wide singleton and a second launch brings
             // the existing window to front instead of starting.
-            if (!LimitToSingleInstance || SingletonApplication.Run(SingletonApplicationScope.Machine, SingletonApplicationOptions.BringToFront))
+            if (!LimitToSingleInstance || SingletonApplication.Run(SingletonApplicationScope.Global, SingletonApplicationOptions.SwitchToCurrentInstance))
             {
                 // Seeds the shared DES helper before anything that may encrypt or decrypt,
                 // including settings and activation data loaded later.
@@ -198,8 +197,8 @@ namespace DALNORA
             // activation with a license.
             AllaRia.Activation.AppLicense license = CurrentActivation.WorkingLicense;
 
-            bool isStandard = (license.Level >= LicenseLevel.Standard);
-            bool isProfessional = (license.Level >= LicenseLevel.Professional);
+            bool isStandard = (license.Level >= AppLicense.LicenseLevel.Standard);
+            bool isProfessional = (license.Level >= AppLicense.LicenseLevel.Professional);
 
             switch (feature)
             {

@@ -28,7 +28,7 @@ namespace DALNORA
         /// When Called, starts the registration of a new web service.
         /// </summary>
         /// <returns>Always null; the main window handles the new service.</returns>
-        public override Control OnCreateNew()
+        public override Control OnCreateNew(string filename)
         {
             // Create the service.
             Program.MainWindow.OnNewService();

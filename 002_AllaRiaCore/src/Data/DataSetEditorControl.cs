@@ -481,7 +481,7 @@ namespace AllaRia.Core.Data
         /// </summary>
         protected virtual void OnDataSetChanged()
         {
-            this.tstxtName.Text = this.DataSet.DataSetName;
+            this.tstxtName.TextBox.Text = this.DataSet.DataSetName;
             this.OnListTables();
         }
 
@@ -964,7 +964,7 @@ namespace AllaRia.Core.Data
             {
                 MessageBoxProvider.Instance.Show(
                     "The DataSet name cannot be empty", "Invalid Name");
-                this.tstxtName.Text = this.DataSet.DataSetName;
+                this.tstxtName.TextBox.Text = this.DataSet.DataSetName;
                 this.tstxtName.SelectAll();
                 this.tstxtName.Focus();
             }
@@ -981,7 +981,7 @@ namespace AllaRia.Core.Data
         /// <param name="e">Event arguments</param>
         private void DataSetEditorControl_Load(object sender, EventArgs e)
         {
-            this.tstxtName.Text = this.DataSet.DataSetName;
+            this.tstxtName.TextBox.Text = this.DataSet.DataSetName;
         }
 
         /// <summary>

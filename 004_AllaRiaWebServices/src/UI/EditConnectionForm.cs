@@ -297,7 +297,7 @@ namespace AllaRia.WebServices.UI
 			}
 			catch (Exception ex)
 			{
-				AppServices.LogService.Instance.Write(ex);
+				Core.AppServices.LogService.Instance.Write(ex);
 				MessageBoxProvider.Instance.Show(ex.Message, "Save Error");
 				rc = false;
 			}

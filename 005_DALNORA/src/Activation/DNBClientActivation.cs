@@ -17,8 +17,8 @@ namespace DALNORA.Activation
 		/// </summary>
 		public DNBClientActivation()
 		{
-			// The main window must already exist, because messages and the wizard are parented to
-			// it.
+			// Program creates this before the main window, so this is null here; the main window
+			// sets ParentWindow again when it loads.
 			this.ParentWindow = Program.MainWindow;
 			this.WebServiceUrl = WS_ACTIVATION_URL;
 		}

@@ -120,5 +120,8 @@ namespace DALNORA.AppUpdateService {
         
         /// <remarks/>
         Hotfix,
+        
+        /// <remarks/>
+        NewInstall,
     }
 }

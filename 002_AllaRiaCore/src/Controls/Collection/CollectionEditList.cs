@@ -323,7 +323,7 @@ namespace AllaRia.Core.Controls.Collection
 			}
 
 			DynamicProps = new PropertyBag();
-			DynamicProps.GetValue +=new AllaRia.Core.Controls.Collection.PropertySpecEventHandler(DynamicProps_GetValue);;
+			DynamicProps.GetValue +=new PropertySpecEventHandler(DynamicProps_GetValue);;
 			DynamicProps.SetValue +=new PropertySpecEventHandler(DynamicProps_SetValue);;
 			
 			string desc = string.Format("Value of the item of type: {0}", ot.Name);

@@ -4,6 +4,7 @@ namespace AllaRia.Core.Controls.Collection
     /// Provides an access to default implementation of 
     /// <see cref="ICustomCollectionEditor"/> component.
     /// </summary>
+    [System.Serializable]
     public class CollectionEditorProvider : ICollectionEditorProvider
     {
         /// <summary>

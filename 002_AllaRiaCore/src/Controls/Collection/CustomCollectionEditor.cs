@@ -85,7 +85,7 @@ namespace AllaRia.Core.Controls.Collection
 			this.ilbItems.DescriptionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic);
 			this.ilbItems.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
 			this.ilbItems.FormattingEnabled = true;
-			this.ilbItems.ImageAlignment = AllaRia.Core.Controls.Collection.ImageListbox.ItemImageAlign.MiddleTitle;
+			this.ilbItems.ImageAlignment = AllaRia.Core.Controls.ImageListbox.ItemImageAlign.MiddleTitle;
 			this.ilbItems.ImageMargin = new System.Windows.Forms.Padding(0);
 			this.ilbItems.Images = null;
 			this.ilbItems.Location = new System.Drawing.Point(12, 12);

@@ -479,7 +479,12 @@ namespace AllaRia.Core.Controls.Graph
             /// <summary>
             /// Uses a custom y-scale value
             /// </summary>
-            Custom
+            Custom,
+
+            /// <summary>
+            /// Scales to the combined bounds of all the series of the list drawn together
+            /// </summary>
+            ToList
         }
 
         /// <summary>

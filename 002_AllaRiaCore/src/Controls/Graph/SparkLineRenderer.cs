@@ -112,7 +112,7 @@ namespace AllaRia.Core.Controls.Graph
 						(i == list.Count-1) ? borderStyle : null,
 						(i == list.Count-1) ? axes : null,
 						i == list.Count - 1,
-						bounds);
+						list[i].Options.ScaleYMethod == SparkLineRenderOptions.ScaleMethod.ToList ? bounds : null);
 					}
 				// LastLayout holds the shared layout of the most recent multi-series render.
 				_lastLayout = graphLayout;
@@ -281,7 +281,7 @@ namespace AllaRia.Core.Controls.Graph
 
 					// render under shade if applicable
 					if (options.ShouldRenderElement(SparkLineRenderOptions.DisplayElement.UnderShade)
-						&& (options.ChartType == SparkLineRenderOptions.ChartTypeOption.Line))
+						&& (options.ChartType == SparkLineRenderOptions.ChartMethodType.LineChart))
 						{
 						// The path closes the curve down to the graph bottom at the first and last
 						// points, so the region fills the area under the line.
@@ -314,7 +314,7 @@ namespace AllaRia.Core.Controls.Graph
 					// render the line
 					if (options.ShouldRenderElement(SparkLineRenderOptions.DisplayElement.Lines))
 						{
-						if (options.ChartType == SparkLineRenderOptions.ChartTypeOption.Line)
+						if (options.ChartType == SparkLineRenderOptions.ChartMethodType.LineChart)
 							{
 							using (Pen pLine = new Pen(options.LineStyle.Color,
 								options.LineStyle.Thickness))

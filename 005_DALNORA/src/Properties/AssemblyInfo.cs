@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests drive Program and MainForm directly.
+[assembly: InternalsVisibleTo("DALNORA.Tests")]

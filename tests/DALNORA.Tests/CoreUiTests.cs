@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AllaRia.Core;
+using AllaRia.Core.Controls;
+using AllaRia.Core.Controls.Collection;
+using AllaRia.Core.Controls.Graph;
+using AllaRia.Core.Controls.UIEditors;
+using AllaRia.Core.Rendering;
+using AllaRia.Core.Rendering.HTMLSource;
+using AllaRia.Core.Viewers;
+using AllaRia.Core.Viewers.External;
+using Xunit;
+
+namespace DALNORA.Tests
+{
+	public class CoreUiTests
+	{
+		// The collection dialog edits a value-type item through a PropertyBag in its grid.
+		[Fact]
+		public void CollectionEditorEditsValueItemThroughPropertyBag()
+		{
+			int[] numbers = { 1, 2, 3 };
+			using (CustomCollectionEditor editor = (CustomCollectionEditor)CollectionEditorProvider.Instance.Create())
+			{
+				editor.CollectionType = typeof(int[]);
+				editor.Collection = numbers;
+				editor.ItemList.SelectedIndex = 1;
+
+				object bag = editor.PropertyGrid.SelectedObject;
+				Assert.IsType<PropertyBag>(bag);
+				PropertyDescriptor value = TypeDescriptor.GetProperties(bag)["Value"];
+				Assert.Equal(typeof(int), value.PropertyType);
+				Assert.Equal(2, value.GetValue(bag));
+
+				value.SetValue(bag, 7);
+				Assert.Equal(new[] { 1, 7, 3 }, numbers);
+			}
+		}
+
+		// An argument bag as the web-service argument grid builds it: editor and converter by name.
+		[Fact]
+		public void PropertyBagHonoursEditorAndConverterNames()
+		{
+			object[] args = { null };
+			PropertyBag bag = new PropertyBag();
+			bag.GetValue += (s, e) => e.Value = args[0];
+			bag.SetValue += (s, e) => args[0] = e.Value;
+			PropertySpec ps = new PropertySpec("ids", typeof(int[]), "Arguments", null, null);
+			ps.EditorTypeName = typeof(CustomCollectionUIEditor).FullName;
+			ps.ConverterTypeName = typeof(CustomCollConverter).FullName;
+			ps.Description = typeof(int[]).FullName;
+			bag.Properties.Add(ps);
+
+			PropertyDescriptor pd = TypeDescriptor.GetProperties(bag)["ids"];
+			Assert.Equal("Arguments", pd.Category);
+			Assert.Equal("System.Int32[]", pd.Description);
+			Assert.IsType<CustomCollectionUIEditor>(pd.GetEditor(typeof(UITypeEditor)));
+			Assert.Equal("(empty)", pd.Converter.ConvertToString(pd.GetValue(bag)));
+
+			pd.SetValue(bag, new[] { 4, 5, 6 });
+			Assert.Equal(new[] { 4, 5, 6 }, args[0]);
+			Assert.Equal("(3 items)", pd.Converter.ConvertToString(pd.GetValue(bag)));
+		}
+
+		[Fact]
+		public void CSharpFormatTurnsCodeIntoHtml()
+		{
+			CSharpFormat fmt = new CSharpFormat();
+			fmt.LineNumbers = true;
+			fmt.Alternate = true;
+			string html = fmt.FormatCode("/* a\nb */ int x = 1;\n\tstring s = \"<i>\"; // done");
+
+			Assert.StartsWith("<div class=\"code\"><pre>", html);
+			Assert.Contains("<span class=\"rem\">/* a</span>\n<span class=\"alt\"><span class=\"lnum\">2: </span><span class=\"rem\">b */</span>", html);
+			Assert.Contains("<span class=\"kwrd\">int</span> x = 1;", html);
+			Assert.Contains("    <span class=\"kwrd\">string</span>", html);
+			Assert.Contains("<span class=\"str\">&quot;&lt;i&gt;&quot;</span>", html);
+			Assert.Contains("<span class=\"rem\">// done</span>", html);
+			Assert.DoesNotContain("<i>", html);
+		}
+
+		[Fact]
+		public void HtmlFormatMarksTagsAttributesAndComments()
+		{
+			string html = new HtmlFormat().FormatCode("<!-- c --><a href=\"x.htm\">link</a>");
+			Assert.Contains("<span class=\"rem\">&lt;!-- c --&gt;</span>", html);
+			Assert.Contains("<span class=\"tag\">&lt;a</span> <span class=\"attr\">href</span>=<span class=\"attrval\">&quot;x.htm&quot;</span><span class=\"tag\">&gt;</span>link<span class=\"tag\">&lt;/a</span>", html);
+		}
+
+		[Fact]
+		public void XmlViewerWritesAndClearsTemporaryFile()
+		{
+			string marker = Guid.NewGuid().ToString("N");
+			string xml = "<r>" + marker + "</r>";
+			using (XMLViewer viewer = new XMLViewer())
+			{
+				viewer.DeleteFileOnExit = false;
+				viewer.SetTemporaryContent(xml, true);
+				string file = Directory.GetFiles(Path.GetTempPath(), "*.xml")
+					.FirstOrDefault(f => new FileInfo(f).Length < 4096 && File.ReadAllText(f) == xml);
+				Assert.NotNull(file);
+
+				viewer.ClearTempFiles();
+				Assert.False(File.Exists(file));
+			}
+		}
+
+		[Fact]
+		public void ImageDisplayControlReadsImageBytes()
+		{
+			byte[] png;
+			using (Bitmap bmp = new Bitmap(5, 3))
+			using (MemoryStream ms = new MemoryStream())
+			{
+				bmp.Save(ms, ImageFormat.Png);
+				png = ms.ToArray();
+			}
+			using (ImageDisplayControl ctl = new ImageDisplayControl())
+			{
+				ctl.ImageSizeMode = ImageDisplayControl.SizeMode.Scrollable;
+				ctl.SetImage(png);
+				Assert.Equal(new Size(5, 3), ctl.Image.Size);
+				Assert.Equal(ImageFormat.Png, ctl.OriginalFormat);
+				Assert.Equal(new Size(5, 3), ctl.AutoScrollMinSize);
+			}
+		}
+
+		// Stats of a series also mark its first, last, max and min points for the renderer.
+		[Fact]
+		public void SeriesStatsMarkFirstLastMaxMin()
+		{
+			SparkLineSeries series = new SparkLineSeries();
+			series.Data.AddRange(new double[] { 3, 9, 1, 5 });
+			SparkLineSeriesStats stats = series.CalcStats();
+
+			Assert.Equal(9, stats.MaxY);
+			Assert.Equal(1, stats.MinY);
+			Assert.Equal(4.5, stats.AverageY);
+			Assert.Equal(4, stats.NumberOfDataPoints);
+			Assert.False(stats.HasXValues);
+			Assert.Equal(SparkLineDataPoint.PointType.First, series.Data[0].TypeOfPoint);
+			Assert.Equal(SparkLineDataPoint.PointType.Max, series.Data[1].TypeOfPoint);
+			Assert.Equal(SparkLineDataPoint.PointType.Min, series.Data[2].TypeOfPoint);
+			Assert.Equal(SparkLineDataPoint.PointType.Last, series.Data[3].TypeOfPoint);
+		}
+
+		// A graph document saved to its XML file opens again with its series, colours and border.
+		[Fact]
+		public void GraphDocumentSavesAndReopens()
+		{
+			GraphViewer viewer = (GraphViewer)SparkLineContainerProvider.Instance.Create();
+			viewer.AddSeries("load", "ld", "cpu load", new double[] { 1, 5, 3 }, Color.FromArgb(10, 20, 30));
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + GraphViewer.DEFAULT_EXTENSION);
+			try
+			{
+				typeof(GraphViewer).GetMethod("SaveContents", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(viewer, new object[] { file });
+				GraphViewer back = GraphViewer.LoadFile(file);
+
+				SparkLineSeries series = back.AllSeries[0][0];
+				Assert.Equal("load", series.Name);
+				Assert.Equal(new double[] { 1, 5, 3 }, series.Data.Select(p => p.ValueY));
+				Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Color)series.Options.LineStyle.Color).ToArgb());
+				Assert.True(series.Options.LineStyle.BackColor == Color.Empty);
+				Assert.Equal(Color.Gray, (Color)back.ThumbBorder.Color);
+				Assert.Equal(6, back.ThumbBorder.Roundness.UpperLeft);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void BubbleRendersBandsAndChildren()
+		{
+			HtmlRenderContext ctx = new HtmlRenderContext();
+			ctx.ImageBaseLoc = "img/";
+			HTMLBubble outer = new HTMLBubble(ctx, "outer");
+			outer.TopBand.Content = "TITLE";
+			HtmlBubbleContentBand band = new HtmlBubbleContentBand(ctx);
+			band.Content = "BODY";
+			outer.ContentBands.Add(band);
+			HTMLBubble child = new HTMLBubble(ctx, "inner");
+			child.TopBand.Content = "CHILD";
+			outer.Children.Add(child);
+
+			string html = outer.Render();
+			Assert.StartsWith("<table id=\"outer\" ", html);
+			Assert.EndsWith("<img src='img/bottomright.gif'></td></tr></table>", html);
+			int title = html.IndexOf("TITLE"), body = html.IndexOf("BODY"), trans = html.IndexOf("top_trans.gif'"), inner = html.IndexOf("<table id=\"inner\""), kid = html.IndexOf("CHILD");
+			Assert.True(title < body && body < trans && trans < inner && inner < kid);
+		}
+		// Text edited in the viewer goes back into the property-grid text editor on Save.
+		[Fact]
+		public void TextViewerSaveWritesBackToTextEditor()
+		{
+			using (TextEditor editor = new TextEditor())
+			using (StringDisplayForm viewer = new StringDisplayForm())
+			{
+				editor.Value = "old";
+				viewer.AllowEdit = true;
+				viewer.ContentText = editor.Value;
+				viewer.EditSource = new TextEditorEditSource(editor);
+				viewer.ContentText = "new text";
+
+				ToolStrip bar = viewer.Controls.OfType<ToolStrip>().First(t => t.Items.ContainsKey("tsbSave"));
+				bar.Items["tsbSave"].PerformClick();
+				Assert.Equal("new text", editor.Value);
+			}
+		}
+
+		// A line-graph document as scripts open it: each series of a multi-series graph fills the height.
+		[Fact]
+		public void LineGraphDocumentScalesEverySeriesOfAGraph()
+		{
+			using (Control ctl = SparkLineContainerProvider.Instance.Create())
+			{
+				ILineGraphContainer graph = (ILineGraphContainer)ctl;
+				List<SparkLineDataPoint[]> values = new List<SparkLineDataPoint[]>();
+				values.Add(new[] { new SparkLineDataPoint(1), new SparkLineDataPoint(3) });
+				values.Add(new[] { new SparkLineDataPoint(0.2), new SparkLineDataPoint(0.1) });
+				int index = graph.AddMultipleSeries("load", "ld", "two series", values);
+
+				GraphViewer viewer = (GraphViewer)ctl;
+				SparkLineSeriesList list = viewer.AllSeries[index];
+				Assert.Equal(2, list.Count);
+				new SparkLineRenderer().RenderToBitmap(200, 100, list, null, viewer.ThumbBorder, null).Dispose();
+				Assert.True(list[0].Data[0].RenderedPoint.Y - list[0].Data[1].RenderedPoint.Y > 50);
+				Assert.True(list[1].Data[1].RenderedPoint.Y - list[1].Data[0].RenderedPoint.Y > 50);
+			}
+		}
+	}
+}

@@ -1,0 +1,232 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AllaRia.Activation;
+using AllaRia.Core;
+using AllaRia.Core.Data;
+using AllaRia.WebServices;
+using DALNORA.Activation;
+using DALNORA.AppUpdates;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+
+namespace DALNORA.Tests
+{
+	/// <summary>
+	/// The program's jobs as the main window joins them (Program and MainForm are static/shared,
+	/// so these tests run one after the other in this class).
+	/// </summary>
+	public class ProgramTests : IDisposable
+	{
+		private readonly string _dir = Path.Combine(Path.GetTempPath(), "dalnora-prg-" + Guid.NewGuid().ToString("N"));
+		private readonly IMessageBoxProvider _oldProvider = MessageBoxProvider.Instance;
+		private readonly RecordingMessageBox _messages = new RecordingMessageBox();
+
+		public ProgramTests()
+		{
+			Directory.CreateDirectory(_dir);
+			MessageBoxProvider.Instance = _messages;
+		}
+
+		public void Dispose()
+		{
+			MessageBoxProvider.Instance = _oldProvider;
+			try { Directory.Delete(_dir, true); } catch (Exception) { }
+		}
+
+		/// <summary>A main window with settings read from the given file (new settings if none).</summary>
+		private MainForm CreateMainWindow(string settingsFile)
+		{
+			MainForm form = new MainForm();
+			Program.MainWindow = form;
+			form.LoadSettings(settingsFile ?? Path.Combine(_dir, "none.wss"));
+			form.AddDocumentDefinitions();
+			return form;
+		}
+
+		private static WSDLConnection NewConnection(string name, string wsdl, string url)
+		{
+			WSDLConnection conn = new WSDLConnection();
+			conn.Name = name;
+			conn.WSDLLocation = wsdl;
+			conn.Urls.Add(new WebServiceUrl(url, name));
+			return conn;
+		}
+
+		[Fact]
+		public void MainWindowListsTheMethodsOfTheRegisteredService()
+		{
+			using (SampleServiceFixture service = new SampleServiceFixture())
+			{
+				AppSettings settings = new AppSettings();
+				settings.TempAssemblyDir = service.TempDir + Path.DirectorySeparatorChar;
+				settings.Connections.Add(NewConnection("Sample", service.WsdlUrl, service.Address));
+				string file = Path.Combine(_dir, "settings.wss");
+				settings.Save(file);
+
+				using (MainForm form = CreateMainWindow(file))
+				{
+					Assert.Equal(0, Program.SelectedConnectionIndex);
+					TreeNode node = Assert.Single(form.Explorer.Nodes.Cast<TreeNode>());
+					Assert.Equal("Sample", node.Text);
+					string[] methods = node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+					Assert.Contains("Greet", methods);
+					Assert.Contains("Squares", methods);
+				}
+			}
+		}
+
+		[Fact]
+		public void SettingsWithConnectionsAndLayoutAreSavedAndReadBack()
+		{
+			string file = Path.Combine(_dir, "layout.wss");
+			using (MainForm form = new MainForm())
+			{
+				AppSettings settings = new AppSettings();
+				settings.Connections.Add(NewConnection("Calc", "http://127.0.0.1:1/calc.asmx?wsdl", "http://127.0.0.1:1/calc.asmx"));
+				form.SideBar.Width = 301;
+				form.BottomSplitter.Expanded = false;
+				form.Ribbon.QatLayout = "0,btnOpen";
+				settings.SaveWindow(form);
+				settings.Save(file);
+			}
+
+			AppSettings loaded = AppSettings.CreateFromFile(file);
+			WSDLConnection conn = Assert.IsType<WSDLConnection>(Assert.Single(loaded.Connections));
+			Assert.Equal("Calc", conn.Name);
+			Assert.Equal("http://127.0.0.1:1/calc.asmx?wsdl", conn.WSDLLocation);
+			Assert.Equal("http://127.0.0.1:1/calc.asmx", conn.SelectedUrl.Url);
+			using (MainForm form = new MainForm())
+			{
+				loaded.ApplyToWindow(form);
+				Assert.Equal(301, form.SideBar.Width);
+				Assert.False(form.BottomSplitter.Expanded);
+				Assert.Equal("0,btnOpen", form.Ribbon.QatLayout);
+			}
+		}
+
+		[Fact]
+		public void DataSetDocumentIsCreatedSavedAndOpenedAgain()
+		{
+			using (MainForm form = CreateMainWindow(null))
+			{
+				DocTypeDefintion def = Program.DocumentDefinitions.GetFromExtension(".xmlds");
+				DataSetEditorControl editor = Assert.IsType<DataSetEditorControl>(def.OnCreateNew());
+				Assert.Same(editor, form.ViewManager.GetSelectedControl());
+				Assert.True(form.RibbonTabData.Checked);
+
+				DataSet ds = new DataSet("Numbers");
+				DataTable table = ds.Tables.Add("Squares");
+				table.Columns.Add("N", typeof(int));
+				table.Rows.Add(7);
+				editor.DataSet = ds;
+				string file = Path.Combine(_dir, "numbers.xmlds");
+				Assert.False(editor.SaveToFile(file)); // false = saved
+
+				Assert.Equal(file, Program.DocumentDefinitions.OnOpen(file, true));
+				DataSetEditorControl opened = Assert.IsType<DataSetEditorControl>(form.ViewManager.GetSelectedControl());
+				Assert.NotSame(editor, opened);
+				Assert.Equal(7, opened.DataSet.Tables["Squares"].Rows[0]["N"]);
+				Assert.Contains(file, Program.AppSettings.RecentFiles);
+			}
+		}
+
+		[Fact]
+		public void ContentManagerLaysOutTheResultsOfACall()
+		{
+			using (MainForm form = CreateMainWindow(null))
+			{
+				ContentManager cm = form.ContentManager;
+				Assert.Contains("hello &lt;b&gt;", cm.GetFormattedText("hello <b>", null, "Greet", true));
+
+				DataSet ds = new DataSet();
+				ds.Tables.Add("Squares").Columns.Add("N", typeof(int));
+				DataSetEditorControl viewer = Assert.IsType<DataSetEditorControl>(cm.CreateDSViewer(ds));
+				Assert.Same(ds, viewer.DataSet);
+
+				string error = cm.GetFormattedException(new InvalidOperationException("divide by zero"), null, "Divide");
+				Assert.Contains("divide by zero", error);
+				Assert.Contains("Divide", error);
+
+				string request = new string('q', 2048), response = new string('r', 10);
+				DateTime start = new DateTime(2020, 1, 1, 10, 0, 0);
+				string stats = cm.GetStatistics(42, null, "Add", request, response, start, start.AddMilliseconds(250));
+				Assert.Contains("<b>Add</b>", stats);
+				Assert.Contains(Utils.FormatByteSize(2048), stats);
+				Assert.Contains(Utils.FormatByteSize(10), stats);
+				Assert.Contains("0hr 0min 0sec 250ms", stats);
+				Assert.Contains("System.Int32", stats);
+			}
+		}
+
+		[Fact]
+		public void ProfessionalFeatureIsRefusedAtTrialLevelWithItsMessage()
+		{
+			using (MainForm form = CreateMainWindow(null))
+			{
+				typeof(Program).GetField("_currentActivation", BindingFlags.NonPublic | BindingFlags.Static)
+					.SetValue(null, new DNBClientActivation());
+				Assert.Equal(AppLicense.LicenseLevel.Trial, Program.CurrentActivation.WorkingLicense.Level);
+
+				Assert.False(Program.IsFeatureAllowed(Program.LicensedFeature.ViewProxySource));
+				Assert.Equal("The feature 'View Proxy Source' is not available at the Trial license level.\r\n" +
+					"Please upgrade for full functionality.", Assert.Single(_messages.Texts));
+			}
+		}
+
+		[Fact]
+		public void UpdateZipIsDownloadedFromAFileUrlAndUnpacked()
+		{
+			string zip = Path.Combine(_dir, "source.zip");
+			using (ZipOutputStream zs = new ZipOutputStream(File.Create(zip)))
+			{
+				ZipEntry entry = new ZipEntry("docs/readme.txt");
+				entry.DateTime = DateTime.Now.AddDays(1);
+				zs.PutNextEntry(entry);
+				byte[] data = System.Text.Encoding.UTF8.GetBytes("version 9.9");
+				zs.Write(data, 0, data.Length);
+			}
+			ProductUpdateDescriptor update = new ProductUpdateDescriptor();
+			update.DownloadUrl1 = new Uri(zip).AbsoluteUri;
+			update.ProductVersion = "9.9";
+			string dest = Path.Combine(_dir, "updates", "update_9.9.zip");
+
+			UpdateDownloadWorker worker = new UpdateDownloadWorker();
+			worker.WorkerReportsProgress = true;
+			UpdateDownloadWorkerResult result = null;
+			ManualResetEvent done = new ManualResetEvent(false);
+			worker.RunWorkerCompleted += (s, e) => { result = (UpdateDownloadWorkerResult)e.Result; done.Set(); };
+			worker.RunWorkerAsync(new UpdateDownloadWorkerParams(update, "SERIAL", "0.0.0.0", dest, null));
+
+			Assert.True(done.WaitOne(30000));
+			Assert.Null(result.Error);
+			Assert.True(result.Success);
+			Assert.Equal("version 9.9", File.ReadAllText(Path.Combine(_dir, "updates", "_update_9.9", "docs", "readme.txt")));
+			Assert.False(File.Exists(dest));
+		}
+
+		/// <summary>Answers every message box with OK and keeps its text.</summary>
+		private class RecordingMessageBox : IMessageBoxProvider
+		{
+			public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
+
+			private DialogResult Record(string text) { Texts.Add(text); return DialogResult.OK; }
+			public DialogResult Show(string text) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text) { return Record(text); }
+			public DialogResult Show(string text, string caption) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption) { return Record(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return Record(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Record(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Record(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Record(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Record(text); }
+		}
+	}
+}
