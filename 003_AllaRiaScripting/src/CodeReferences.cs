@@ -54,11 +54,11 @@ namespace AllaRia.Scripting
             CodeReferences refs = new CodeReferences();
             // The third argument is false for every framework library and left out for the app
             // files, which use the constructor's default.
-            refs.Assemblies.Add(new ReferencedAssemblyInfo("system.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly,false));
-            refs.Assemblies.Add(new ReferencedAssemblyInfo("system.xml.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
-            refs.Assemblies.Add(new ReferencedAssemblyInfo("system.data.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
-            refs.Assemblies.Add(new ReferencedAssemblyInfo("system.web.services.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
-            refs.Assemblies.Add(new ReferencedAssemblyInfo("system.windows.forms.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
+            refs.Assemblies.Add(new ReferencedAssemblyInfo("System.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly,false));
+            refs.Assemblies.Add(new ReferencedAssemblyInfo("System.Xml.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
+            refs.Assemblies.Add(new ReferencedAssemblyInfo("System.Data.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
+            refs.Assemblies.Add(new ReferencedAssemblyInfo("System.Web.Services.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
+            refs.Assemblies.Add(new ReferencedAssemblyInfo("System.Windows.Forms.dll", ReferencedAssemblyInfo.ReferenceType.SystemAssembly, false));
             refs.Assemblies.Add(new ReferencedAssemblyInfo(Utils.GetAppRootFolder() + Path.DirectorySeparatorChar + "DALNORA.exe"));
             refs.Assemblies.Add(new ReferencedAssemblyInfo(Utils.GetAppRootFolder() + Path.DirectorySeparatorChar + "AllaRia.Core.dll"));
             refs.Assemblies.Add(new ReferencedAssemblyInfo(Utils.GetAppRootFolder() + Path.DirectorySeparatorChar + "AllaRia.Scripting.dll"));

@@ -8,6 +8,7 @@ using System.Reflection;
 using AllaRia.Scripting.External;
 using System.Xml;
 using AllaRia.Scripting.Compilers;
+using AppServices = AllaRia.Core.AppServices;
 
 namespace AllaRia.Scripting
 {
@@ -51,6 +52,16 @@ namespace AllaRia.Scripting
         }
 
         // Properties
+        private Guid _uniqueId;
+        /// <summary>
+        /// Identity of the script, new for each script created and kept through XML save and load.
+        /// </summary>
+        public Guid UniqueId
+        {
+            get { return _uniqueId; }
+            set { _uniqueId = value; }
+        }
+
         public Guid TemplateId
         {
             get

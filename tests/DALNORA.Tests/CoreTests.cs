@@ -111,7 +111,9 @@ namespace DALNORA.Tests
 			char[] chars = text.ToCharArray();
 			chars[2] = chars[2] == 'A' ? 'B' : 'A';
 			Assert.ThrowsAny<Exception>(() => EncryptedMessage.CreateFromEncryptedText(new string(chars)));
-			Assert.ThrowsAny<Exception>(() => new DESEncryption("another key").Decrypt(text));
+			string sealedText = new DESEncryption(AppSeed).Encrypt("licence");
+			Assert.Equal("licence", new DESEncryption(AppSeed).Decrypt(sealedText));
+			Assert.ThrowsAny<Exception>(() => new DESEncryption("another key").Decrypt(sealedText));
 		}
 
 		[Fact]

@@ -78,6 +78,7 @@ namespace AllaRia.Scripting.Templates
             AllTemplates = alltemplates;
             UserTemplates = userTemplates;
             UserTemplateFilename = userTemplateFilename;
+            _templateImages = templateImages;
             
             InitializeComponent();
         }

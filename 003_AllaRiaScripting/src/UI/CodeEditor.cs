@@ -634,7 +634,7 @@ namespace AllaRia.Scripting.UI
                 MarkerDeleteAll((int)CodeEditor.DefinedMarkers.Warning);
 
                 script.CodeText = this.Text;
-                script.Language = (IsLanguage(DotNetLanguage.VisualBasic) ? Script.CodeLanguage.VB : Script.CodeLanguage.CS);
+                script.Language = (IsLanguage(DotNetLanguage.VisualBasic) ? Script.CodeLanguage.VisualBasic : Script.CodeLanguage.CSharp);
                 script.ShouldWrapScript = false;
 
                 script.WarningLevel = warningLevel;
@@ -651,7 +651,7 @@ namespace AllaRia.Scripting.UI
                     errorCount = this.DisplayCompileErrors(logWindow, compiler.Results);
                 }
                 
-                logWindow.Log("Compiled successfully.", "", this.FileName, Logger.OutputVerbosity.Low, -1, -1);
+                logWindow.Log("Compiled successfully.", "", this.FileName, Logger.OutputVerbosity.Message, -1, -1);
             }
             catch (ScriptCompileErrorException sce)
             {
@@ -660,12 +660,12 @@ namespace AllaRia.Scripting.UI
             catch (System.Reflection.TargetInvocationException terr)
             {
                 LogService.Instance.WriteError("Script ERROR: " + terr.InnerException.Message);
-                logWindow.Log(terr.InnerException.Message, "", this.FileName, Logger.OutputVerbosity.High, -1, -1);
+                logWindow.Log(terr.InnerException.Message, "", this.FileName, Logger.OutputVerbosity.Errors, -1, -1);
             }
             catch (Exception ex)
             {
                 LogService.Instance.Write(ex);
-                logWindow.Log(ex.Message, "", this.FileName, Logger.OutputVerbosity.High, -1, -1);
+                logWindow.Log(ex.Message, "", this.FileName, Logger.OutputVerbosity.Errors, -1, -1);
             }
             finally
             {

@@ -45,6 +45,16 @@ namespace AllaRia.Scripting.UI
 				this.Text = _script.CodeText;
 			}
 		}
+
+		private ScriptLogWindow _logWindow;
+		/// <summary>
+		/// Where the built-in compile (F6) logs; with none set its log is not shown.
+		/// </summary>
+		public ScriptLogWindow LogWindow
+		{
+			get { return _logWindow; }
+			set { _logWindow = value; }
+		}
 		
 		#endregion
 
@@ -217,7 +227,7 @@ namespace AllaRia.Scripting.UI
 			// 4.
 			if (e.Handled == true)
 				return;
-			CompileSource(null, 4);
+			CompileSource(LogWindow ?? new ScriptLogWindow(), 4);
 		}
 		public void DoExecute()
 		{
@@ -241,8 +251,8 @@ namespace AllaRia.Scripting.UI
                 // Old markers are removed first so only this compile's errors and warnings stay
                 // marked.
                 logWindow.Rows.Clear();
-				MarkerDeleteAll((int)CodeEditor.MarkerIndex.Error);
-				MarkerDeleteAll((int)CodeEditor.MarkerIndex.Warning);
+				MarkerDeleteAll((int)CodeEditor.DefinedMarkers.Error);
+				MarkerDeleteAll((int)CodeEditor.DefinedMarkers.Warning);
 
 				// Set script parameters and compile
 				this.Script.CodeText = Text;
@@ -264,7 +274,7 @@ namespace AllaRia.Scripting.UI
                 #endregion
 
                 logWindow.Log("Compiled successfully.", "", FileName,
-                    Logger.OutputVerbosity.Normal, -1, -1);
+                    Logger.OutputVerbosity.Message, -1, -1);
 			}
 			catch (ScriptCompileErrorException sces)
 			{
@@ -273,12 +283,12 @@ namespace AllaRia.Scripting.UI
 			catch (System.Reflection.TargetInvocationException tie)
 			{
 				LogService.Instance.WriteError("Script ERROR: " + tie.InnerException.Message);
-				logWindow.Log(tie.InnerException.Message, "", FileName, Logger.OutputVerbosity.Error, -1, -1);
+				logWindow.Log(tie.InnerException.Message, "", FileName, Logger.OutputVerbosity.Errors, -1, -1);
 			}
 			catch (Exception ex)
 			{
 				LogService.Instance.Write(ex);
-				logWindow.Log(ex.Message, "", FileName, Logger.OutputVerbosity.Error, -1, -1);
+				logWindow.Log(ex.Message, "", FileName, Logger.OutputVerbosity.Errors, -1, -1);
 			}
 			finally
 			{
@@ -299,7 +309,7 @@ namespace AllaRia.Scripting.UI
 				Margins[DefinedMargins.NonFolding].SetWidth(16);
 
 			int numErrors = results.Errors.Count;
-            int iconType = (int)CodeEditor.MarkerIndex.Error;
+            int iconType = (int)CodeEditor.DefinedMarkers.Error;
 			for (int i = 0; i < numErrors; i++)
 			{
                 System.CodeDom.Compiler.CompilerError cError = results.Errors[i];
@@ -311,7 +321,7 @@ namespace AllaRia.Scripting.UI
                 logWindow.Log(cError, null, this);
 
 				// Set the marker indicators.
-                iconType = cError.IsWarning ? (int)CodeEditor.MarkerIndex.Warning : (int)CodeEditor.MarkerIndex.Error;
+                iconType = cError.IsWarning ? (int)CodeEditor.DefinedMarkers.Warning : (int)CodeEditor.DefinedMarkers.Error;
                 MarkerAdd(cError.Line - 1, iconType);
 			}
 			return results.Errors.Count;
@@ -374,6 +384,7 @@ namespace AllaRia.Scripting.UI
 			}
 			Script.Save(FileName, true);
 			_existsOnDisk = true;
+			this.SetSavePoint();
 		}
 
 		public override void SaveAs()
@@ -395,6 +406,7 @@ namespace AllaRia.Scripting.UI
 				_filename = fi.FullName;
 				Script.Save(fi.FullName, true);
 				_existsOnDisk = true;
+				this.SetSavePoint();
 			}
 		}
 		#endregion

@@ -125,11 +125,11 @@ namespace AllaRia.Scripting.UI {
 		public void Log( CompilerError error, Script script, Control associatedControl ) {
 			// Warnings get the warn icon and everything else the error icon; the tag keeps the
 			// error object so a handler can read it.
-			this.Log( error.ErrorText, error.ErrorNumber, error.FileName, error.IsWarning ? Logger.OutputVerbosity.Warn : Logger.OutputVerbosity.Error, error.Line, error.Column, new ScriptEntryTag( associatedControl, script, error ) );
+			this.Log( error.ErrorText, error.ErrorNumber, error.FileName, error.IsWarning ? Logger.OutputVerbosity.Warnings : Logger.OutputVerbosity.Errors, error.Line, error.Column, new ScriptEntryTag( associatedControl, script, error ) );
 		}
 
 		public void Log( DynamicCompilationException.DynamicCompilerError error, Script script, Control associatedControl) {
-			this.Log( error.ErrorText, error.ErrorNumber, error.FileName, error.IsWarning ? Logger.OutputVerbosity.Warn : Logger.OutputVerbosity.Error, error.Line, error.Column, new ScriptEntryTag( associatedControl, script, error ) );
+			this.Log( error.ErrorText, error.ErrorNumber, error.FileName, error.IsWarning ? Logger.OutputVerbosity.Warnings : Logger.OutputVerbosity.Errors, error.Line, error.Column, new ScriptEntryTag( associatedControl, script, error ) );
 		}
 
 		public void Log( string msg, object details ) {
@@ -164,18 +164,18 @@ namespace AllaRia.Scripting.UI {
 
 		public System.Drawing.Image GetImage( Logger.OutputVerbosity entryType ) {
 			switch ( entryType ) {
-				case Logger.OutputVerbosity.Warn:
+				case Logger.OutputVerbosity.Warnings:
 					return Properties.Resources.warn12;
-				case Logger.OutputVerbosity.Error:
+				case Logger.OutputVerbosity.Errors:
 					return Properties.Resources.error12;
 			}
 			return Properties.Resources.ok12;
 		}
 		public int GetImageIndex( Logger.OutputVerbosity entryType ) {
 			switch ( entryType ) {
-				case Logger.OutputVerbosity.Warn:
+				case Logger.OutputVerbosity.Warnings:
 					return 1;
-				case Logger.OutputVerbosity.Error:
+				case Logger.OutputVerbosity.Errors:
 					return 2;
 			}
 			return -1;

@@ -40,7 +40,7 @@ namespace AllaRia.Scripting.UI.Scintilla
 
         private Dictionary<Keys, ToolStripMenuItem> _shortcuts = new Dictionary<Keys, ToolStripMenuItem>();
         private Margins _margins;
-        private int[] _marginWidths = new int[Margin.NumberOfAvailableMargins] { 0, 16, 0, 0, 0 };
+        private int[] _marginWidths = new int[Scintilla.Margin.NumberOfAvailableMargins] { 0, 16, 0, 0, 0 };
         private Dictionary<int, TextStyle> _styles = new Dictionary<int, TextStyle>();
         private Dictionary<int, Image> _markerImages = new Dictionary<int, Image>();
         private Dictionary<int, int> _markerBack = new Dictionary<int, int>();

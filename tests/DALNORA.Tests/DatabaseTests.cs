@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using AllaRia.Core;
+using AllaRia.Core.Data;
+using AllaRia.Scripting.UI;
+using AllaRia.Scripting.UI.Scintilla;
+using Xunit;
+
+namespace DALNORA.Tests
+{
+	// Runs on the PostgreSQL server named by DALNORA_TEST_PG (.ci/run starts one), through the
+	// Npgsql provider registered in app.config as the program registers it.
+	public class DatabaseTests : IDisposable
+	{
+		private readonly IMessageBoxProvider _oldProvider = MessageBoxProvider.Instance;
+		private readonly RecordingMessageBox _messages = new RecordingMessageBox();
+		private readonly string _table = "dalnora_" + Guid.NewGuid().ToString("N");
+		private DBConnectionDef _def;
+		private bool _created;
+
+		public DatabaseTests()
+		{
+			MessageBoxProvider.Instance = _messages;
+		}
+
+		public void Dispose()
+		{
+			MessageBoxProvider.Instance = _oldProvider;
+			if (_created)
+				Execute("DROP TABLE IF EXISTS " + _table);
+		}
+
+		private static string ConnectionString
+		{
+			get
+			{
+				string cs = Environment.GetEnvironmentVariable("DALNORA_TEST_PG");
+				Assert.False(String.IsNullOrEmpty(cs), "DALNORA_TEST_PG is not set: it must hold an Npgsql connection string to a PostgreSQL database the tests may write to (.ci/run starts one).");
+				return cs;
+			}
+		}
+
+		// A table of two rows on the test database, and the connection entry a user would define for it.
+		private DBConnectionDef CreateTable()
+		{
+			_def = new DBConnectionDef("test", "Npgsql", ConnectionString);
+			Execute("CREATE TABLE " + _table + " (id integer PRIMARY KEY, name varchar(40) NOT NULL)");
+			_created = true;
+			Execute("INSERT INTO " + _table + " (id, name) VALUES (@id, @name)", 1, "first");
+			Execute("INSERT INTO " + _table + " (id, name) VALUES (@id, @name)", 2, "second");
+			return _def;
+		}
+
+		private void Execute(string sql, params object[] values)
+		{
+			using (DbConnection conn = _def.CreateConnection())
+			using (DbCommand cmd = conn.CreateCommand())
+			{
+				cmd.CommandText = sql;
+				string[] names = { "id", "name" };
+				for (int i = 0; i < values.Length; i++)
+				{
+					DbParameter p = cmd.CreateParameter();
+					p.ParameterName = names[i];
+					p.Value = values[i];
+					cmd.Parameters.Add(p);
+				}
+				conn.Open();
+				cmd.ExecuteNonQuery();
+			}
+		}
+
+		// The dialog the DataSet editor gets from the factory runs the SQL as its Run button does
+		// and hands back the rows as a table under the initial name.
+		[Fact]
+		public void QueryFormReturnsRowsOfTable()
+		{
+			DBConnectionDefList list = new DBConnectionDefList();
+			list.Add(CreateTable());
+			ISQLQueryForm dlg = SQLQueryFormFactory.CreateInstance();
+			using (QueryForm form = Assert.IsType<QueryForm>(dlg))
+			{
+				dlg.InitialTableName = "People";
+				dlg.Connections = list;
+				form.SQL = "SELECT id, name FROM " + _table + " ORDER BY id";
+				Assert.True(form.RunQuery(), String.Join("\n", _messages.Shown));
+
+				DataTable t = dlg.Results;
+				Assert.Equal("People", t.TableName);
+				Assert.Equal(2, t.Rows.Count);
+				Assert.Equal(2, t.Rows[1]["id"]);
+				Assert.Equal("second", t.Rows[1]["name"]);
+			}
+		}
+
+		// Setting the SQL editor's connection loads the schema in the background: the table is
+		// offered under its schema, with its columns as sub items.
+		[Fact]
+		public void SQLEditorOffersTableAndColumns()
+		{
+			DBConnectionDef def = CreateTable();
+			using (SQLCodeEditor editor = new SQLCodeEditor())
+			{
+				editor.DBConnection = def;
+				Stopwatch sw = Stopwatch.StartNew();
+				while (editor.AutoCompleteWordSource == null && sw.Elapsed < TimeSpan.FromSeconds(30))
+				{
+					Application.DoEvents();
+					Thread.Sleep(20);
+				}
+				AutoCompleteWordSource source = editor.AutoCompleteWordSource;
+				Assert.True(source != null, "the schema was not loaded");
+
+				AutoCompeleteWords tables = source[0]["PUBLIC"].SubItems;
+				Assert.Same(source[1], tables);
+				AutoCompleteItem table = tables[_table.ToUpper()];
+				Assert.Equal(_table, table.DisplayWord);
+				Assert.True(table.SubItems.ContainsKey("ID"));
+				Assert.Equal("name", table.SubItems["NAME"].DisplayWord);
+				Assert.Equal(2, table.SubItems.Count);
+			}
+		}
+
+		// A server that is not there fails at once with the provider's error, shown to the user.
+		[Fact]
+		public void QueryOnClosedPortShowsProviderError()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			DbConnectionStringBuilder b = new DbConnectionStringBuilder();
+			b.ConnectionString = ConnectionString;
+			b["Port"] = port;
+			DBConnectionDefList list = new DBConnectionDefList();
+			list.Add(new DBConnectionDef("closed", "Npgsql", b.ConnectionString));
+
+			bool ran = true;
+			DataTable results = null;
+			Thread t = new Thread(delegate()
+			{
+				using (QueryForm form = new QueryForm())
+				{
+					form.Connections = list;
+					form.SQL = "SELECT 1";
+					ran = form.RunQuery();
+					results = form.Results;
+				}
+			});
+			t.SetApartmentState(ApartmentState.STA);
+			t.IsBackground = true;
+			t.Start();
+			Assert.True(t.Join(TimeSpan.FromSeconds(30)), "the query on a closed port did not return");
+			Assert.False(ran);
+			Assert.Null(results);
+			Assert.Contains("connecting", Assert.Single(_messages.Shown));
+		}
+
+		private class RecordingMessageBox : IMessageBoxProvider
+		{
+			public readonly List<string> Shown = new List<string>();
+			private DialogResult Add(string text) { lock (Shown) Shown.Add(text); return DialogResult.OK; }
+			public DialogResult Show(string text) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text) { return Add(text); }
+			public DialogResult Show(string text, string caption) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption) { return Add(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return Add(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
+			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
+			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
+		}
+	}
+}
