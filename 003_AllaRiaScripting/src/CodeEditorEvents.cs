@@ -50,6 +50,9 @@ namespace AllaRia.Scripting {
 		}
 	}
 
+	// A second ScriptProgressEventArgs; the scripts, IScriptProgressHandler and
+	// ScriptProgressEventHandler use AllaRia.Scripting.External's, so this copy is not built.
+#if SCRIPTING_SECOND_PROGRESS_ARGS
 	/// <summary>
 	/// General progress event used by script processes.  Since the script process may not be the
 	/// actual class raising the event, it is important to include specific signalling as to how
@@ -125,4 +128,5 @@ namespace AllaRia.Scripting {
 			Visible = visible;
 		}
 	}
+#endif
 }

@@ -16,7 +16,7 @@ namespace AllaRia.Scripting
 	/// <summary>
 	/// This has no sender parameter, matching IScriptProgressHandler.ScriptProgress.
 	/// </summary>
-	public delegate void ScriptProgressEventHandler(External.ScriptProgressEventArgs e);
+	public delegate void ScriptProgressEventHandler(ScriptProgressEventArgs e);
 }
 
 namespace AllaRia.Scripting.External

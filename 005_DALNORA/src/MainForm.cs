@@ -342,7 +342,7 @@ namespace DALNORA
 
 		private void btnOpen_Click(object sender, EventArgs e)
 		{
-			OpenDocument(null);
+			OpenDocumentFile(null);
 		}
 
 		/// <summary>
@@ -363,10 +363,10 @@ namespace DALNORA
 
 		private void menuRecentItem_Click(object sender, EventArgs e)
 		{
-			OpenDocument((string)((ToolStripItem)sender).Tag);
+			OpenDocumentFile((string)((ToolStripItem)sender).Tag);
 		}
 
-		private void OpenDocument(string fileName)
+		private void OpenDocumentFile(string fileName)
 		{
 			Program.DocumentDefinitions.OnOpen(fileName, fileName != null);
 			UpdateAndAutoSwitch();
@@ -781,13 +781,22 @@ namespace DALNORA
 		/// </summary>
 		internal Control OnNewScript()
 		{
-			NewScriptDlg dlg = new NewScriptDlg(CodeTemplateList.AllTemplates, CodeTemplateList.UserTemplates,
-				CodeTemplateList.UserTemplateFilename, null);
+			// The user's own templates are kept beside the settings; the dialog lists them with
+			// the installed ones.
+			string userFile = Path.Combine(Application.UserAppDataPath, "UserTemplates.xml");
+			CodeTemplateList userTemplates = File.Exists(userFile) ? CodeTemplateList.LoadFromXML(userFile) : new CodeTemplateList();
+			CodeTemplateList allTemplates = File.Exists(CodeTemplateList.DefaultFileName) ?
+				CodeTemplateList.LoadFromXML(CodeTemplateList.DefaultFileName) : new CodeTemplateList();
+			allTemplates.AddRange(userTemplates);
+
+			NewScriptDlg dlg = new NewScriptDlg(allTemplates, userTemplates, userFile, null);
 			if (dlg.ShowDialog(this) != DialogResult.OK || dlg.SelectedTemplate == null)
 				return null;
+			CodeTemplate template = dlg.SelectedTemplate;
 			ScriptEditor editor = CreateScriptEditor();
-			editor.Text = dlg.SelectedTemplate.CodeText;
-			ViewManager.AddControl(dlg.SelectedTemplate.Name, editor, null);
+			editor.LoadText(string.IsNullOrEmpty(template.CodeFile) ? string.Empty : File.ReadAllText(template.CodeFile),
+				template.CodeLanguage == CodeEditor.DotNetLanguage.VisualBasic ? "vb" : "cs");
+			ViewManager.AddControl(template.Name, editor, null);
 			return editor;
 		}
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using AllaRia.Core;
 using AllaRia.Core.Security;
-using AllaRia.Core.Constants;
 using AllaRia.Activation;
 using DALNORA.Activation;
 using AllaRia.WebServices;

@@ -78,8 +78,10 @@ namespace DALNORA.Tests
 			worker.RunWorkerAsync(new ActivationWorkerParams(act, request));
 			Assert.True(done.WaitOne(60000));
 
+			// the request was built and sent: only the connection failed
 			Assert.False(result.Success);
-			Assert.NotNull(result.Error);
+			Assert.IsAssignableFrom<WebException>(result.Error);
+			Assert.Null(result.Reponse);
 			Assert.False(act.IsActivated);
 			Assert.False(File.Exists(act.ActivationFilename));
 		}

@@ -106,14 +106,22 @@ namespace DALNORA.Tests
 		public void SQLEditorOffersTableAndColumns()
 		{
 			DBConnectionDef def = CreateTable();
+			SynchronizationContext ui = SynchronizationContext.Current;
 			using (SQLCodeEditor editor = new SQLCodeEditor())
 			{
-				editor.DBConnection = def;
-				Stopwatch sw = Stopwatch.StartNew();
-				while (editor.AutoCompleteWordSource == null && sw.Elapsed < TimeSpan.FromSeconds(30))
+				// Mono posts WinForms completions to the thread that first made a control, which
+				// pumps no messages here; the pool takes the worker's completion instead.
+				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+				try
 				{
-					Application.DoEvents();
-					Thread.Sleep(20);
+					editor.DBConnection = def;
+					Stopwatch sw = Stopwatch.StartNew();
+					while (editor.AutoCompleteWordSource == null && sw.Elapsed < TimeSpan.FromSeconds(30))
+						Thread.Sleep(20);
+				}
+				finally
+				{
+					SynchronizationContext.SetSynchronizationContext(ui);
 				}
 				AutoCompleteWordSource source = editor.AutoCompleteWordSource;
 				Assert.True(source != null, "the schema was not loaded");
@@ -142,31 +150,22 @@ namespace DALNORA.Tests
 			DBConnectionDefList list = new DBConnectionDefList();
 			list.Add(new DBConnectionDef("closed", "Npgsql", b.ConnectionString));
 
-			bool ran = true;
-			DataTable results = null;
-			Thread t = new Thread(delegate()
+			using (QueryForm form = new QueryForm())
 			{
-				using (QueryForm form = new QueryForm())
-				{
-					form.Connections = list;
-					form.SQL = "SELECT 1";
-					ran = form.RunQuery();
-					results = form.Results;
-				}
-			});
-			t.SetApartmentState(ApartmentState.STA);
-			t.IsBackground = true;
-			t.Start();
-			Assert.True(t.Join(TimeSpan.FromSeconds(30)), "the query on a closed port did not return");
-			Assert.False(ran);
-			Assert.Null(results);
-			Assert.Contains("connecting", Assert.Single(_messages.Shown));
+				form.Connections = list;
+				form.SQL = "SELECT 1";
+				Stopwatch sw = Stopwatch.StartNew();
+				Assert.False(form.RunQuery());
+				Assert.True(sw.Elapsed < TimeSpan.FromSeconds(10), "the query on a closed port took " + sw.Elapsed);
+				Assert.Null(form.Results);
+				Assert.Contains("connecting", Assert.Single(_messages.Shown));
+			}
 		}
 
 		private class RecordingMessageBox : IMessageBoxProvider
 		{
 			public readonly List<string> Shown = new List<string>();
-			private DialogResult Add(string text) { lock (Shown) Shown.Add(text); return DialogResult.OK; }
+			private DialogResult Add(string text) { Shown.Add(text); return DialogResult.OK; }
 			public DialogResult Show(string text) { return Add(text); }
 			public DialogResult Show(IWin32Window owner, string text) { return Add(text); }
 			public DialogResult Show(string text, string caption) { return Add(text); }

@@ -91,11 +91,11 @@ namespace AllaRia.Scripting.Templates
     public class CodeTemplateList : List<CodeTemplate>
     {
         /// <summary>
-        /// The templates installed with the program, in the "Templates" folder beside this assembly.
+        /// The templates installed with the program, in its "Templates" folder.
         /// </summary>
         public static string DefaultFileName
         {
-            get { return Path.Combine(Path.Combine(Path.GetDirectoryName(typeof(CodeTemplateList).Assembly.Location), "Templates"), "ScriptTemplates.xml"); }
+            get { return Path.Combine(Path.Combine(AllaRia.Core.Utils.GetAppRootFolder(), "Templates"), "ScriptTemplates.xml"); }
         }
 
         public static CodeTemplateList LoadFromXML(string filename)

@@ -262,7 +262,7 @@ namespace AllaRia.WebServices.UDDI
             this.ilbMatches.DrawMode = DrawMode.OwnerDrawVariable;
             this.ilbMatches.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.ilbMatches.FormattingEnabled = true;
-            this.ilbMatches.ImageAlignment = ImageListbox.ItemImageAlign.Left;
+            this.ilbMatches.ImageAlignment = ImageListbox.ItemImageAlign.Middle;
             this.ilbMatches.ImageMargin = new Padding(1, 0, 0, 0);
             this.ilbMatches.Images = null;
             this.ilbMatches.Location = new Point(12, 252);
@@ -283,7 +283,7 @@ namespace AllaRia.WebServices.UDDI
             this.ilbServers.DrawMode = DrawMode.OwnerDrawVariable;
             this.ilbServers.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.ilbServers.FormattingEnabled = true;
-            this.ilbServers.ImageAlignment = ImageListbox.ItemImageAlign.Left;
+            this.ilbServers.ImageAlignment = ImageListbox.ItemImageAlign.Middle;
             this.ilbServers.ImageMargin = new Padding(1, 0, 6, 0);
             this.ilbServers.Images = null;
             this.ilbServers.Location = new Point(12, 32);

@@ -47,7 +47,7 @@ namespace AllaRia.WebServices.UDDI {
             this.lstServers.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
             this.lstServers.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstServers.FormattingEnabled = true;
-            this.lstServers.ImageAlignment = AllaRia.Core.Controls.ImageListbox.ItemImageAlign.Left;
+            this.lstServers.ImageAlignment = AllaRia.Core.Controls.ImageListbox.ItemImageAlign.Middle;
             this.lstServers.ImageMargin = new System.Windows.Forms.Padding(1, 0, 6, 0);
             this.lstServers.Images = null;
             this.lstServers.Location = new System.Drawing.Point(7, 33);

@@ -551,7 +551,7 @@ namespace AllaRia.WebServices.UI
 			this.lstUrls.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point,
 				((byte)(0)));
 			this.lstUrls.FormattingEnabled = true;
-			this.lstUrls.ImageAlignment = AllaRia.Core.Controls.ImageListbox.ItemImageAlign.TopLeft;
+			this.lstUrls.ImageAlignment = AllaRia.Core.Controls.ImageListbox.ItemImageAlign.Top;
 			this.lstUrls.ImageMargin = new System.Windows.Forms.Padding(0);
 			this.lstUrls.Images = this.imageList1;
 			this.lstUrls.Location = new System.Drawing.Point(6, 16);

@@ -53,7 +53,7 @@ namespace AllaRia.Scripting.UI.Scintilla.Forms
 
             btnFindNext = AddButton("Find Next", 0);
             btnFindNext.Click += delegate { FindNext(chkSearchUp.Checked); };
-            btnClose = AddButton("Close", 3);
+            btnClose = AddButton("Close", 1);
             btnClose.Click += delegate { Hide(); };
 
             AcceptButton = btnFindNext;

@@ -32,6 +32,7 @@ namespace AllaRia.Scripting.UI.Scintilla.Forms
             btnReplace.Click += delegate { Replace(); };
             btnReplaceAll = AddButton("Replace All", 2);
             btnReplaceAll.Click += delegate { ReplaceAll(); };
+            btnClose.Top = btnReplaceAll.Bottom + 6;
         }
 
         public string ReplaceText
