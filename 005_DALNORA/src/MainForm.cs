@@ -69,8 +69,13 @@ namespace DALNORA
 			LoadSettings(Program.SettingsFilename);
 			AddDocumentDefinitions();
 			Program.CurrentActivation.ParentWindow = this;
+		}
 
-			// The licence gate: a refused or cancelled activation exits the application.
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			// The licence gate, over the shown window: a refused or cancelled activation exits the
+			// application.
 			if (!Program.CheckActivation(true))
 				return;
 
