@@ -13,8 +13,25 @@ using AllaRia.Scripting.UI;
 using AllaRia.Scripting.UI.Scintilla;
 using Xunit;
 
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method)]
+	internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace DALNORA.Tests
 {
+	internal static class ProviderTable
+	{
+		// Mono reads <system.data> through System.Web's config system once a web service test has
+		// touched it, and that one sees only machine.config; read the table from app.config first.
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Load()
+		{
+			DbProviderFactories.GetFactoryClasses();
+		}
+	}
+
 	// Runs on the PostgreSQL server named by DALNORA_TEST_PG (.ci/run starts one), through the
 	// Npgsql provider registered in app.config as the program registers it.
 	public class DatabaseTests : IDisposable

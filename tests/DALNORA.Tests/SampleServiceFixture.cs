@@ -19,6 +19,8 @@ namespace DALNORA.Tests
 		public string Address { get { return "http://127.0.0.1:" + Port + "/SampleService.asmx"; } }
 		public string WsdlUrl { get { return Address + "?wsdl"; } }
 		public string TempDir { get; }
+		// The test's own folder (not the shadow copy the runner may load it from).
+		public static string BinDir { get { return Path.GetDirectoryName(new Uri(typeof(SampleServiceFixture).Assembly.CodeBase).LocalPath); } }
 
 		public SampleServiceFixture()
 		{
@@ -29,13 +31,14 @@ namespace DALNORA.Tests
 			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 
-			string exe = Path.Combine(Path.GetDirectoryName(typeof(SampleServiceFixture).Assembly.Location), "SampleService.exe");
+			string exe = Path.Combine(BinDir, "SampleService.exe");
 			bool mono = Type.GetType("Mono.Runtime") != null;
 			ProcessStartInfo psi = new ProcessStartInfo(mono ? "mono" : exe,
 				(mono ? "\"" + exe + "\" " : "") + Port + " --until-stdin-closes");
 			psi.UseShellExecute = false;
 			psi.RedirectStandardInput = true;
 			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
 			psi.CreateNoWindow = true;
 			_process = Process.Start(psi);
 			// The service prints one line once it listens.
@@ -43,7 +46,7 @@ namespace DALNORA.Tests
 			if (!line.Wait(30000) || line.Result == null)
 			{
 				Dispose();
-				throw new InvalidOperationException("The sample service did not start on port " + Port + ".");
+				throw new InvalidOperationException("The sample service did not start on port " + Port + ": " + _process.StandardError.ReadToEnd());
 			}
 		}
 

@@ -250,8 +250,7 @@ namespace DALNORA.Tests
 		private List<UDDIMatchingService> SearchRegistry(UDDISearchParams parms)
 		{
 			string registry = Path.Combine(_svc.TempDir, "registry.xml");
-			File.WriteAllText(registry, File.ReadAllText(Path.Combine(
-				Path.GetDirectoryName(typeof(WebServicesTests).Assembly.Location), "registry.xml"))
+			File.WriteAllText(registry, File.ReadAllText(Path.Combine(SampleServiceFixture.BinDir, "registry.xml"))
 				.Replace("127.0.0.1:8731/", "127.0.0.1:" + _svc.Port + "/"));
 			List<UDDIMatchingService> found = new List<UDDIMatchingService>();
 			RunWorkerCompletedEventArgs completed = null;
