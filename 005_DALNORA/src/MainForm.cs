@@ -828,6 +828,7 @@ namespace DALNORA
 		private void scriptEditor_CompileRequested(object sender, ScriptEditor.ActionEventArgs e)
 		{
 			e.Handled = true;
+			BottomSplitter.Expanded = true;
 			tabLog.SelectedTab = tabPageScriptLog;
 			e.Editor.CompileSource(scriptLogWindow, 4);
 		}

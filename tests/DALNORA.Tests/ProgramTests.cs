@@ -209,6 +209,26 @@ namespace DALNORA.Tests
 			Assert.False(File.Exists(dest));
 		}
 
+		[Fact]
+		public void ScriptOpenedAndExecutedFromItsEditorCreatesATextDocument()
+		{
+			using (MainForm form = CreateMainWindow(null))
+			{
+				AllaRia.Scripting.Script script = new AllaRia.Scripting.Script();
+				script.CodeText = "public void Execute() { CreateTextDocument(\"out.txt\").Text = \"from script \" + (6 * 7); }";
+				string file = Path.Combine(_dir, "make.vwscript");
+				script.Save(file, true);
+
+				Assert.Equal(file, Program.DocumentDefinitions.OnOpen(file, true));
+				AllaRia.Scripting.UI.ScriptEditor editor = Assert.IsType<AllaRia.Scripting.UI.ScriptEditor>(form.ViewManager.GetSelectedControl());
+				editor.DoExecute();
+
+				AllaRia.Core.Viewers.External.ITextContainer doc = Assert.IsAssignableFrom<AllaRia.Core.Viewers.External.ITextContainer>(form.ViewManager.GetSelectedControl());
+				Assert.Equal("from script 42", doc.Text);
+				Assert.Empty(_messages.Texts);
+			}
+		}
+
 		/// <summary>Answers every message box with OK and keeps its text.</summary>
 		private class RecordingMessageBox : IMessageBoxProvider
 		{
