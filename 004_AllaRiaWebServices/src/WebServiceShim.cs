@@ -28,6 +28,9 @@ namespace AllaRia.WebServices
 		/// </summary>
 		public WebServiceShim()
 		{
+			// Under Mono, once the web services section is read the config's <system.data> providers
+			// can no longer be found, so they are read first.
+			System.Data.Common.DbProviderFactories.GetFactoryClasses();
 			// Inject the extension
 			PipelineConfiguration.InjectExtension( typeof(SoapMessageAccessClientExtension) );
 		}

@@ -52,6 +52,9 @@ namespace DALNORA
                 // Seeds the shared DES helper before anything that may encrypt or decrypt,
                 // including settings and activation data loaded later.
                 DESEncryption.Instance.SetSeed(APP_ENC_KEY);
+                // Under Mono, once the web services section is read the config's <system.data>
+                // providers (Npgsql) can no longer be found, so they are read first.
+                System.Data.Common.DbProviderFactories.GetFactoryClasses();
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);

@@ -306,9 +306,13 @@ namespace DevComponents.DotNetBar
             if (_cancel == null)
                 return;
             int x = size.Width - 8, y = size.Height - FooterHeight + (FooterHeight - 23) / 2;
+            WizardPage p = _selectedPage;
             foreach (Button b in new Button[] { _cancel, _finish, _next, _back })
             {
-                if (!b.Visible)
+                // Visible reads false until the form is shown, so the page's states decide
+                if (p != null && (b == _back && !Resolve(p.BackButtonVisible, true)
+                    || b == _next && !Resolve(p.NextButtonVisible, true)
+                    || b == _cancel && !Resolve(p.CancelButtonVisible, true)))
                     continue;
                 x -= b.Width;
                 b.Location = new Point(x, y);
