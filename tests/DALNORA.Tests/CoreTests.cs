@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
 using System.Xml;
 using AllaRia.Core;
 using AllaRia.Core.AppServices;
@@ -21,18 +20,16 @@ namespace DALNORA.Tests
 		private const string AppSeed = "YOUR_APP_ENCRYPTION_KEY";
 
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "coretests-" + Guid.NewGuid().ToString("N"));
-		private readonly IMessageBoxProvider _oldProvider = MessageBoxProvider.Instance;
 		private readonly RecordingMessageBox _messages = new RecordingMessageBox();
 
 		public CoreTests()
 		{
 			Directory.CreateDirectory(_dir);
-			MessageBoxProvider.Instance = _messages;
 		}
 
 		public void Dispose()
 		{
-			MessageBoxProvider.Instance = _oldProvider;
+			_messages.Dispose();
 			try { Directory.Delete(_dir, true); } catch (IOException) { }
 		}
 
@@ -231,24 +228,6 @@ namespace DALNORA.Tests
 			log.TargetHandler = (msg, details) => lines.Add(msg);
 			log.Write(new Exception("outer", new Exception("middle", new Exception("inner"))));
 			Assert.Equal(new[] { "outer", "\tmiddle", "\t\tinner" }, lines);
-		}
-
-		private class RecordingMessageBox : IMessageBoxProvider
-		{
-			public readonly List<string> Shown = new List<string>();
-			private DialogResult Add(string text) { Shown.Add(text); return DialogResult.OK; }
-			public DialogResult Show(string text) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text) { return Add(text); }
-			public DialogResult Show(string text, string caption) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
 		}
 	}
 }

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Windows.Forms;
 using AllaRia.Core;
 using AllaRia.Core.Data;
 using AllaRia.Scripting.UI;
@@ -36,20 +34,14 @@ namespace DALNORA.Tests
 	// Npgsql provider registered in app.config as the program registers it.
 	public class DatabaseTests : IDisposable
 	{
-		private readonly IMessageBoxProvider _oldProvider = MessageBoxProvider.Instance;
 		private readonly RecordingMessageBox _messages = new RecordingMessageBox();
 		private readonly string _table = "dalnora_" + Guid.NewGuid().ToString("N");
 		private DBConnectionDef _def;
 		private bool _created;
 
-		public DatabaseTests()
-		{
-			MessageBoxProvider.Instance = _messages;
-		}
-
 		public void Dispose()
 		{
-			MessageBoxProvider.Instance = _oldProvider;
+			_messages.Dispose();
 			if (_created)
 				Execute("DROP TABLE IF EXISTS " + _table);
 		}
@@ -177,24 +169,6 @@ namespace DALNORA.Tests
 				Assert.Null(form.Results);
 				Assert.Contains("connecting", Assert.Single(_messages.Shown));
 			}
-		}
-
-		private class RecordingMessageBox : IMessageBoxProvider
-		{
-			public readonly List<string> Shown = new List<string>();
-			private DialogResult Add(string text) { Shown.Add(text); return DialogResult.OK; }
-			public DialogResult Show(string text) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text) { return Add(text); }
-			public DialogResult Show(string text, string caption) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Add(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Add(text); }
 		}
 	}
 }

@@ -23,18 +23,16 @@ namespace DALNORA.Tests
 	public class ProgramTests : IDisposable
 	{
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "dalnora-prg-" + Guid.NewGuid().ToString("N"));
-		private readonly IMessageBoxProvider _oldProvider = MessageBoxProvider.Instance;
 		private readonly RecordingMessageBox _messages = new RecordingMessageBox();
 
 		public ProgramTests()
 		{
 			Directory.CreateDirectory(_dir);
-			MessageBoxProvider.Instance = _messages;
 		}
 
 		public void Dispose()
 		{
-			MessageBoxProvider.Instance = _oldProvider;
+			_messages.Dispose();
 			try { Directory.Delete(_dir, true); } catch (Exception) { }
 		}
 
@@ -174,7 +172,7 @@ namespace DALNORA.Tests
 
 				Assert.False(Program.IsFeatureAllowed(Program.LicensedFeature.ViewProxySource));
 				Assert.Equal("The feature 'View Proxy Source' is not available at the Trial license level.\r\n" +
-					"Please upgrade for full functionality.", Assert.Single(_messages.Texts));
+					"Please upgrade for full functionality.", Assert.Single(_messages.Shown));
 			}
 		}
 
@@ -225,28 +223,8 @@ namespace DALNORA.Tests
 
 				AllaRia.Core.Viewers.External.ITextContainer doc = Assert.IsAssignableFrom<AllaRia.Core.Viewers.External.ITextContainer>(form.ViewManager.GetSelectedControl());
 				Assert.Equal("from script 42", doc.Text);
-				Assert.Empty(_messages.Texts);
+				Assert.Empty(_messages.Shown);
 			}
-		}
-
-		/// <summary>Answers every message box with OK and keeps its text.</summary>
-		private class RecordingMessageBox : IMessageBoxProvider
-		{
-			public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
-
-			private DialogResult Record(string text) { Texts.Add(text); return DialogResult.OK; }
-			public DialogResult Show(string text) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text) { return Record(text); }
-			public DialogResult Show(string text, string caption) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption) { return Record(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return Record(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return Record(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return Record(text); }
-			public DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Record(text); }
-			public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxOptions options) { return Record(text); }
 		}
 	}
 }
