@@ -78,6 +78,7 @@ namespace DALNORA
 			this.btnUDDIServers = NewButton("btnUDDIServers", "Servers", new System.EventHandler(this.btnUDDIServers_Click));
 			this.btnClearCaches = NewButton("btnClearCaches", "Clear Caches", new System.EventHandler(this.btnClearCaches_Click));
 			this.btnNewTable = NewButton("btnNewTable", "New Table", new System.EventHandler(this.btnTable_Click));
+			this.btnTableFromSQL = NewButton("btnTableFromSQL", "From SQL", new System.EventHandler(this.btnTable_Click));
 			this.btnEditTable = NewButton("btnEditTable", "Edit Table", new System.EventHandler(this.btnTable_Click));
 			this.btnDeleteTable = NewButton("btnDeleteTable", "Delete Table", new System.EventHandler(this.btnTable_Click));
 			this.btnClearTable = NewButton("btnClearTable", "Clear Table", new System.EventHandler(this.btnTable_Click));
@@ -101,7 +102,7 @@ namespace DALNORA
 				NewBar("WSDL", this.btnCheckWSDL, this.btnClearCaches),
 				NewBar("UDDI", this.btnUDDISearch, this.btnUDDIServers)));
 			this.ribbon.Items.Add(NewTab(this.ribbonTabData, "Data",
-				NewBar("Tables", this.btnNewTable, this.btnEditTable, this.btnDeleteTable, this.btnClearTable),
+				NewBar("Tables", this.btnNewTable, this.btnTableFromSQL, this.btnEditTable, this.btnDeleteTable, this.btnClearTable),
 				NewBar("Database", this.btnDBConnections)));
 			this.ribbon.Items.Add(NewTab(new DevComponents.DotNetBar.RibbonTabItem(), "Tools",
 				NewBar("Network", this.btnProxyServer),
@@ -275,6 +276,7 @@ namespace DALNORA
 		private DevComponents.DotNetBar.ButtonItem btnUDDIServers;
 		private DevComponents.DotNetBar.ButtonItem btnClearCaches;
 		private DevComponents.DotNetBar.ButtonItem btnNewTable;
+		private DevComponents.DotNetBar.ButtonItem btnTableFromSQL;
 		private DevComponents.DotNetBar.ButtonItem btnEditTable;
 		private DevComponents.DotNetBar.ButtonItem btnDeleteTable;
 		private DevComponents.DotNetBar.ButtonItem btnClearTable;

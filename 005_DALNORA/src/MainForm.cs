@@ -235,6 +235,8 @@ namespace DALNORA
 			_wsdlChecker = new WSDLChangeChecker(LogService.Instance, settings.ProxyServerOptions);
 			_wsdlChecker.WSDLOutOfSync += new WSDLChangeChecker.WSDLSyncEventHandler(wsdlChecker_WSDLOutOfSync);
 			_wsdlChecker.WSDLSyncError += new EventHandler(wsdlChecker_WSDLSyncError);
+			_wsdlChecker.WSDLSyncBeginCheck += new EventHandler(wsdlChecker_WSDLSyncBeginCheck);
+			_wsdlChecker.WSDLSyncEndCheck += new EventHandler(wsdlChecker_WSDLSyncEndCheck);
 
 			// The interval is taken in minutes.
 			timerWSDLCheck.Enabled = false;
@@ -323,7 +325,7 @@ namespace DALNORA
 			btnViewSource.Enabled = hasConn;
 			btnInvoke.Enabled = hasConn && SelectedMethod != null;
 			bool hasDataSet = ActiveDataSetEditor != null;
-			btnNewTable.Enabled = btnEditTable.Enabled = btnDeleteTable.Enabled = btnClearTable.Enabled = hasDataSet;
+			btnNewTable.Enabled = btnTableFromSQL.Enabled = btnEditTable.Enabled = btnDeleteTable.Enabled = btnClearTable.Enabled = hasDataSet;
 		}
 
 		private void tabManager_DocChanged(object sender, DNBMDITabManager.DocChangedEventArgs e)
@@ -419,6 +421,12 @@ namespace DALNORA
 				return;
 			if (sender == btnNewTable)
 				editor.DoNewTable();
+			else if (sender == btnTableFromSQL)
+			{
+				// A table from a query on a database connection.
+				if (Program.IsFeatureAllowed(Program.LicensedFeature.DatabaseConnections))
+					editor.DoNewTableFromSQL();
+			}
 			else if (sender == btnEditTable)
 				editor.DoEditTable();
 			else if (sender == btnDeleteTable)
@@ -673,6 +681,17 @@ namespace DALNORA
 			WSDLChangeChecker.WSDLSyncEventArgs args = e as WSDLChangeChecker.WSDLSyncEventArgs;
 			if (args != null && args.Error != null)
 				LogService.Instance.WriteError(string.Format("The WSDL at {0} could not be checked: {1}", args.Descriptor.WSDLLocation, args.Error.Message));
+		}
+
+		// A check that finds nothing changed reports nothing else, so its start and end are shown.
+		private void wsdlChecker_WSDLSyncBeginCheck(object sender, EventArgs e)
+		{
+			lblStatus.Text = "Checking the WSDL of the web services...";
+		}
+
+		private void wsdlChecker_WSDLSyncEndCheck(object sender, EventArgs e)
+		{
+			lblStatus.Text = "WSDL check finished.";
 		}
 
 		private UDDIRegistryList UDDIServers

@@ -369,6 +369,13 @@ namespace DevComponents.DotNetBar
             base.OnDoubleClick(e);
             Expanded = !Expanded;
         }
+
+        /// <summary>No drag while collapsed: the splitter would size the neighbour it now touches.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (_expanded)
+                base.OnMouseDown(e);
+        }
     }
 
     /// <summary>
@@ -423,6 +430,12 @@ namespace DevComponents.DotNetBar
                 else
                     Size = vertical ? new Size(base.Width, _expandedSize.Height) : new Size(_expandedSize.Width, base.Height);
                 _titleLabel.Visible = value || vertical;
+                // Collapsed, only the title bar shows; the content is not squeezed into it.
+                foreach (Control c in Controls)
+                {
+                    if (c != _title)
+                        c.Visible = value;
+                }
                 UpdateToggle();
             }
         }

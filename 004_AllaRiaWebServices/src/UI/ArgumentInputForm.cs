@@ -57,6 +57,17 @@ namespace AllaRia.WebServices.UI
 			set { argumentInputControl1.FileLocParams = value; }
 		}
 
+		/// <summary>
+		/// The shim shows this form in its own domain, whose messages nobody pumps once the dialog
+		/// returns; under Mono the closed dialog then stays on screen until they are processed.
+		/// </summary>
+		public new DialogResult ShowDialog()
+		{
+			DialogResult result = base.ShowDialog();
+			Application.DoEvents();
+			return result;
+		}
+
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			if (argumentInputControl1.FromScreen())

@@ -126,6 +126,9 @@ namespace AllaRia.Scripting.UI.Scintilla
             if (!_applying)
                 RecordChange(_shadow, now);
             _shadow = now;
+            // Mono repaints too little after an edit (lines below a new line break, text typed
+            // after a tab), so the whole control is repainted.
+            Invalidate();
 
             _textChangedRaised = false;
             _inModified = true;

@@ -54,7 +54,7 @@ namespace AllaRia.Scripting.UI.Scintilla.Forms
             btnFindNext = AddButton("Find Next", 0);
             btnFindNext.Click += delegate { FindNext(chkSearchUp.Checked); };
             btnClose = AddButton("Close", 1);
-            btnClose.Click += delegate { Hide(); };
+            btnClose.Click += delegate { HideToEditor(); };
 
             AcceptButton = btnFindNext;
             CancelButton = btnClose;
@@ -196,12 +196,27 @@ namespace AllaRia.Scripting.UI.Scintilla.Forms
             return true;
         }
 
+        /// <summary>
+        /// Hides the dialog and gives the keyboard back to the editor (Mono does not reactivate
+        /// the owner by itself).
+        /// </summary>
+        protected void HideToEditor()
+        {
+            Hide();
+            Form top = (_editor != null) ? _editor.FindForm() : null;
+            if (top != null && top.Visible)
+            {
+                top.Activate();
+                _editor.Focus();
+            }
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
-                Hide();
+                HideToEditor();
             }
             base.OnFormClosing(e);
         }

@@ -23,6 +23,10 @@ namespace AllaRia.Scripting.UI.Scintilla.Forms
             txtReplace = new TextBox();
             txtReplace.SetBounds(90, 36, 180, 20);
             Controls.Add(txtReplace);
+            txtReplace.TabIndex = txtFind.TabIndex + 1;
+            foreach (Control c in Controls)
+                if (c != txtReplace && c.TabIndex > txtFind.TabIndex)
+                    c.TabIndex++;
             foreach (Control c in new Control[] { chkMatchCase, chkWholeWord, chkRegex, chkSearchUp })
                 c.Top += 25;
             lblStatus.Top += 25;
