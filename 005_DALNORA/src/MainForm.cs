@@ -442,7 +442,13 @@ namespace DALNORA
 		/// </summary>
 		public void OnNewService()
 		{
-			AddService(new WSDLConnection());
+			if (!Program.IsFeatureAllowed(Program.LicensedFeature.UnlimitedWebServiceRegistrations))
+				return;
+
+			NewWSConnectionForm frm = new NewWSConnectionForm();
+			frm.Connections = Program.AppSettings.Connections;
+			if (frm.ShowDialog(this) == DialogResult.OK)
+				RegisterService(frm.Connection);
 		}
 
 		private void btnAddService_Click(object sender, EventArgs e)
@@ -459,12 +465,15 @@ namespace DALNORA
 			frm.DialogAction = EditConnectionForm.ActionType.ForAdd;
 			frm.Connections = Program.AppSettings.Connections;
 			frm.Connection = conn;
-			if (frm.ShowDialog(this) != DialogResult.OK)
-				return;
+			if (frm.ShowDialog(this) == DialogResult.OK)
+				RegisterService((WSBaseConnection)frm.Connection);
+		}
 
-			Program.AppSettings.Connections.Add((WSBaseConnection)frm.Connection);
+		private void RegisterService(WSBaseConnection conn)
+		{
+			Program.AppSettings.Connections.Add(conn);
 			Program.SelectedConnectionIndex = Program.AppSettings.Connections.Count - 1;
-			CreateService(frm.Connection, false);
+			CreateService(conn, false);
 			LoadExplorer();
 		}
 
