@@ -237,7 +237,7 @@ namespace AllaRia.WebServices.UI
 			// ProxyServerInfoControl
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			this.Controls.Add(this.chkEnabled);
 			this.Controls.Add(this.lblAddress);
 			this.Controls.Add(this.txtAddress);
