@@ -610,9 +610,11 @@ namespace DALNORA
 
 		private void tvExplorer_AfterSelect(object sender, TreeViewEventArgs e)
 		{
+			if (_loadingExplorer)
+				return;
 			TreeNode node = (e.Node.Parent != null) ? e.Node.Parent : e.Node;
 			Program.SelectedConnectionIndex = (int)node.Tag;
-			if (!_loadingExplorer && e.Node.Parent == null && Program.AppSettings.AutoUpdateOnSelection)
+			if (e.Node.Parent == null && Program.AppSettings.AutoUpdateOnSelection)
 			{
 				WSConnectionList list = new WSConnectionList();
 				list.Add(Program.AppSettings.Connections[Program.SelectedConnectionIndex]);

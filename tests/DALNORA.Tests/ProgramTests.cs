@@ -79,6 +79,32 @@ namespace DALNORA.Tests
 		}
 
 		[Fact]
+		public void RemovingTheFirstServiceLeavesTheOthersListedAndTheIndexValid()
+		{
+			using (SampleServiceFixture service = new SampleServiceFixture())
+			{
+				AppSettings settings = new AppSettings();
+				settings.TempAssemblyDir = service.TempDir + Path.DirectorySeparatorChar;
+				foreach (string name in new[] { "First", "Second", "Third" })
+					settings.Connections.Add(NewConnection(name, service.WsdlUrl, service.Address));
+				string file = Path.Combine(_dir, "three.wss");
+				settings.Save(file);
+
+				using (MainForm form = CreateMainWindow(file))
+				{
+					Assert.NotEqual(IntPtr.Zero, form.Explorer.Handle); // the tree raises selection events once it has its window
+					_messages.Answer = DialogResult.Yes;
+					((DevComponents.DotNetBar.ButtonItem)form.Controls.Find("btnRemoveService", true)[0].Tag).RaiseClick();
+
+					Assert.Equal(new[] { "Second", "Third" }, form.Explorer.Nodes.Cast<TreeNode>().Select(n => n.Text));
+					Assert.All(form.Explorer.Nodes.Cast<TreeNode>(), n => Assert.Contains("Greet", n.Nodes.Cast<TreeNode>().Select(m => m.Text)));
+					Assert.InRange(Program.SelectedConnectionIndex, 0, Program.AppSettings.Connections.Count - 1);
+					Assert.Equal("Second", Program.SelectedConnection.Name);
+				}
+			}
+		}
+
+		[Fact]
 		public void SettingsWithConnectionsAndLayoutAreSavedAndReadBack()
 		{
 			string file = Path.Combine(_dir, "layout.wss");
