@@ -147,6 +147,24 @@ namespace DALNORA.Tests
 			Assert.False(editor.IsDirty());
 		}
 
+		// A selection over line breaks is counted as the text counts it: replacing it, and Select
+		// All then Paste, change exactly the selected text.
+		[Fact]
+		public void MultiLineSelectionIsReplacedAndPastedOver()
+		{
+			CodeEditor editor = new CodeEditor();
+			editor.LoadText("one\r\ntwo\r\nthree\r\n", "cs");
+			editor.Select(2, 7);
+			Assert.Equal(9, editor.SelectionEnd);
+			editor.ReplaceSelection("X");
+			Assert.Equal("onXhree\r\n", editor.Text);
+
+			Clipboard.SetText("pasted");
+			editor.SelectAll();
+			editor.Paste();
+			Assert.Equal("pasted", editor.Text);
+		}
+
 		// A template picked in the new-script dialog's list is returned with its code file.
 		[Fact]
 		public void NewScriptDialogGivesTheChosenTemplate()

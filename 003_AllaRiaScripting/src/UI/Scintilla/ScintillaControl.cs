@@ -277,7 +277,7 @@ namespace AllaRia.Scripting.UI.Scintilla
         #region Selection and clipboard
         public int SelectionEnd
         {
-            get { return SelectionStart + base.SelectionLength; }
+            get { return SelectionStart + SelectedText.Length; }
             set
             {
                 int start = SelectionStart;
@@ -294,7 +294,7 @@ namespace AllaRia.Scripting.UI.Scintilla
                 return;
             int start = SelectionStart;
             text = Normalize(text ?? String.Empty);
-            string expected = _shadow.Substring(0, start) + text + _shadow.Substring(start + base.SelectionLength);
+            string expected = _shadow.Substring(0, start) + text + _shadow.Substring(start + SelectedText.Length);
             SelectedText = text;
             if (base.Text != expected)
             {
@@ -310,13 +310,13 @@ namespace AllaRia.Scripting.UI.Scintilla
 
         public new void Copy()
         {
-            if (base.SelectionLength > 0)
+            if (SelectedText.Length > 0)
                 Clipboard.SetText(SelectedText.Replace("\n", _eol));
         }
 
         public new void Cut()
         {
-            if (base.SelectionLength > 0 && !IsReadOnly)
+            if (SelectedText.Length > 0 && !IsReadOnly)
             {
                 Copy();
                 ReplaceSelection(String.Empty);
