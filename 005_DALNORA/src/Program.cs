@@ -66,6 +66,8 @@ namespace DALNORA
 
                 // Set the message box provider
                 MessageBoxProvider.Instance = new DNBMessageBox();
+                // The "From SQL" query form edits its SQL in the SQL code editor
+                AllaRia.Core.Data.SQLQueryFormFactory.Provider = new AllaRia.Scripting.UI.SQLCodeQueryFormProvider();
                 // Created before MainForm, because CurrentActivation returns null until this runs
                 // and IsTrial then treats the license as a trial.
                 _currentActivation = new DNBClientActivation();

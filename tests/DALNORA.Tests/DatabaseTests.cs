@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -115,25 +116,9 @@ namespace DALNORA.Tests
 		public void SQLEditorOffersTableAndColumns()
 		{
 			DBConnectionDef def = CreateTable();
-			SynchronizationContext ui = SynchronizationContext.Current;
 			using (SQLCodeEditor editor = new SQLCodeEditor())
 			{
-				// Mono posts WinForms completions to the thread that first made a control, which
-				// pumps no messages here; the pool takes the worker's completion instead.
-				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-				try
-				{
-					editor.DBConnection = def;
-					Stopwatch sw = Stopwatch.StartNew();
-					while (editor.AutoCompleteWordSource == null && sw.Elapsed < TimeSpan.FromSeconds(30))
-						Thread.Sleep(20);
-				}
-				finally
-				{
-					SynchronizationContext.SetSynchronizationContext(ui);
-				}
-				AutoCompleteWordSource source = editor.AutoCompleteWordSource;
-				Assert.True(source != null, "the schema was not loaded");
+				AutoCompleteWordSource source = LoadSchema(editor, () => editor.DBConnection = def);
 
 				AutoCompeleteWords tables = source[0]["PUBLIC"].SubItems;
 				Assert.Same(source[1], tables);
@@ -142,6 +127,57 @@ namespace DALNORA.Tests
 				Assert.True(table.SubItems.ContainsKey("ID"));
 				Assert.Equal("name", table.SubItems["NAME"].DisplayWord);
 				Assert.Equal(2, table.SubItems.Count);
+			}
+		}
+
+		// Runs connect, which gives the editor a connection, and waits for the schema it loads.
+		private static AutoCompleteWordSource LoadSchema(SQLCodeEditor editor, Action connect)
+		{
+			SynchronizationContext ui = SynchronizationContext.Current;
+			// Mono posts WinForms completions to the thread that first made a control, which
+			// pumps no messages here; the pool takes the worker's completion instead.
+			SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+			try
+			{
+				connect();
+				Stopwatch sw = Stopwatch.StartNew();
+				while (editor.AutoCompleteWordSource == null && sw.Elapsed < TimeSpan.FromSeconds(30))
+					Thread.Sleep(20);
+			}
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(ui);
+			}
+			Assert.True(editor.AutoCompleteWordSource != null, "the schema was not loaded");
+			return editor.AutoCompleteWordSource;
+		}
+
+		// The program's query form edits the SQL in the SQL editor, which offers the chosen
+		// connection's table and columns; the Run button's query reads the editor's text.
+		[Fact]
+		public void ProgramQueryFormEditsSQLWithSchema()
+		{
+			DBConnectionDefList list = new DBConnectionDefList();
+			list.Add(CreateTable());
+			SQLQueryFormFactory.Provider = new SQLCodeQueryFormProvider();
+			try
+			{
+				using (QueryForm form = (QueryForm)SQLQueryFormFactory.CreateInstance())
+				{
+					SQLCodeEditor editor = Assert.Single(form.Controls.OfType<SQLCodeEditor>());
+					AutoCompleteItem table = LoadSchema(editor, () => form.Connections = list)[1][_table.ToUpper()];
+					Assert.True(table.SubItems.ContainsKey("ID") && table.SubItems.ContainsKey("NAME"));
+
+					form.SQL = "SELECT name FROM " + _table + " ORDER BY id";
+					Assert.Equal(form.SQL, editor.Text);
+					Assert.True(form.RunQuery(), String.Join("\n", _messages.Shown));
+					Assert.Equal(2, form.Results.Rows.Count);
+					Assert.Equal("second", form.Results.Rows[1]["name"]);
+				}
+			}
+			finally
+			{
+				SQLQueryFormFactory.Provider = null;
 			}
 		}
 

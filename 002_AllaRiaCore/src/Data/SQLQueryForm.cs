@@ -34,6 +34,7 @@ namespace AllaRia.Core.Data
 		private ComboBox cmboConnections;
 		private TextBox txtTableName;
 		private TextBox txtSQL;
+		private Control ctlSQL;
 		private Button btnOK;
 		private Button btnCancel;
 
@@ -62,6 +63,7 @@ namespace AllaRia.Core.Data
 			this.cmboConnections.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cmboConnections.SetBounds(95, 12, 380, 21);
 			this.cmboConnections.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			this.cmboConnections.SelectedIndexChanged += new EventHandler(cmboConnections_SelectedIndexChanged);
 			lblTable.Text = "Table name:";
 			lblTable.SetBounds(12, 42, 80, 20);
 			this.txtTableName.SetBounds(95, 39, 380, 20);
@@ -74,6 +76,7 @@ namespace AllaRia.Core.Data
 			this.txtSQL.Font = new Font(FontFamily.GenericMonospace, 9F);
 			this.txtSQL.SetBounds(12, 88, 463, 190);
 			this.txtSQL.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			this.ctlSQL = this.txtSQL;
 			this.btnOK.Text = "Run";
 			this.btnOK.SetBounds(319, 288, 75, 23);
 			this.btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
@@ -118,8 +121,26 @@ namespace AllaRia.Core.Data
 
 		public string SQL
 		{
-			get { return txtSQL.Text; }
-			set { txtSQL.Text = value; }
+			get { return ctlSQL.Text; }
+			set { ctlSQL.Text = value; }
+		}
+
+		/// <summary>
+		/// The control the SQL is edited in (the text box by default). Setting another one puts it
+		/// in the current one's place in the form and tab order (the current one is disposed); SQL then reads and writes its text.
+		/// </summary>
+		protected Control SQLEditor
+		{
+			get { return ctlSQL; }
+			set
+			{
+				int index = this.Controls.GetChildIndex(ctlSQL);
+				value.TabIndex = ctlSQL.TabIndex;
+				ctlSQL.Dispose();
+				ctlSQL = value;
+				this.Controls.Add(value);
+				this.Controls.SetChildIndex(value, index);
+			}
 		}
 
 		/// <summary>
@@ -191,6 +212,18 @@ namespace AllaRia.Core.Data
 				return false;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Called when another connection (or none, as null) is chosen.
+		/// </summary>
+		protected virtual void OnConnectionChanged(DBConnectionDef def)
+		{
+		}
+
+		private void cmboConnections_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			OnConnectionChanged(cmboConnections.SelectedItem as DBConnectionDef);
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)
