@@ -1,5 +1,7 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +14,7 @@ using AllaRia.WebServices;
 using DALNORA.Activation;
 using DALNORA.AppUpdates;
 using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace DALNORA.Tests
@@ -231,6 +234,30 @@ namespace DALNORA.Tests
 			Assert.True(result.Success);
 			Assert.Equal("version 9.9", File.ReadAllText(Path.Combine(_dir, "updates", "_update_9.9", "docs", "readme.txt")));
 			Assert.False(File.Exists(dest));
+		}
+
+		[Fact]
+		public void LauncherAppliesTheUnpackedUpdateAndStartsTheProgram()
+		{
+			// A copy of the program folder: the launcher, a stand-in DALNORA.exe (writes the file its argument names), an older file.
+			string launcher = Path.Combine(_dir, Program.APPLICATION_LAUNCHER_EXE);
+			File.Copy(Path.Combine(SampleServiceFixture.BinDir, Program.APPLICATION_LAUNCHER_EXE), launcher);
+			CompilerParameters cp = new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(_dir, "DALNORA.exe") };
+			Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(cp,
+				"class P { static void Main(string[] a) { System.IO.File.WriteAllText(a[0], \"started\"); } }").Errors);
+			string file = Path.Combine(_dir, "docs", "readme.txt"), update = Path.Combine(_dir, "updates", "_update_9.9");
+			Directory.CreateDirectory(Path.Combine(_dir, "docs"));
+			File.WriteAllText(file, "version 1.0");
+			File.SetLastWriteTime(file, DateTime.Now.AddDays(-1));
+			Directory.CreateDirectory(Path.Combine(update, "docs"));
+			File.WriteAllText(Path.Combine(update, "docs", "readme.txt"), "version 9.9");
+
+			string marker = Path.Combine(_dir, "started by launcher.txt");
+			Assert.True(Process.Start(launcher, "\"" + marker + "\"").WaitForExit(30000));
+			for (int i = 0; i < 150 && !File.Exists(marker); i++) Thread.Sleep(200);
+			Assert.Equal("started", File.ReadAllText(marker));
+			Assert.Equal("version 9.9", File.ReadAllText(file));
+			Assert.False(Directory.Exists(update));
 		}
 
 		[Fact]
