@@ -25,9 +25,6 @@ namespace DALNORALaunch
 				foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
 				{
 					string target = Path.Combine(appFolder, file.Substring(folder.Length + 1));
-					// As in the extraction, only a newer copy replaces a file (so the order of the folders does not matter).
-					if (File.Exists(target) && File.GetLastWriteTime(target) >= File.GetLastWriteTime(file))
-						continue;
 					Directory.CreateDirectory(Path.GetDirectoryName(target));
 					File.Copy(file, target, true);
 				}

@@ -248,7 +248,6 @@ namespace DALNORA.Tests
 			string file = Path.Combine(_dir, "docs", "readme.txt"), update = Path.Combine(_dir, "updates", "_update_9.9");
 			Directory.CreateDirectory(Path.Combine(_dir, "docs"));
 			File.WriteAllText(file, "version 1.0");
-			File.SetLastWriteTime(file, DateTime.Now.AddDays(-1));
 			Directory.CreateDirectory(Path.Combine(update, "docs"));
 			File.WriteAllText(Path.Combine(update, "docs", "readme.txt"), "version 9.9");
 
