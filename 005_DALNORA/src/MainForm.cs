@@ -549,7 +549,7 @@ namespace DALNORA
 				CollectionEditorProvider.Instance : null;
 			conn.SetSetupParams(new WSSetupParams(settings.FileLocParams, settings.FileLocParams,
 				(int)Program.CurrentActivation.WorkingLicense.Level, settings.TempAssemblyDir, settings.ProxyServerOptions,
-				collEditor, null, TextContainerProvider.Instance, null,
+				collEditor, new DNBSignatureProvider(), TextContainerProvider.Instance, null,
 				(int)settings.BaseColorScheme, settings.CustomColorShade));
 		}
 

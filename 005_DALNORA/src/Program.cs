@@ -68,6 +68,8 @@ namespace DALNORA
                 MessageBoxProvider.Instance = new DNBMessageBox();
                 // The "From SQL" query form edits its SQL in the SQL code editor
                 AllaRia.Core.Data.SQLQueryFormFactory.Provider = new AllaRia.Scripting.UI.SQLCodeQueryFormProvider();
+                // Shows the Security menu of the text editors and viewers
+                SecureSignatureProvider.Instance = new DNBSignatureProvider();
                 // Created before MainForm, because CurrentActivation returns null until this runs
                 // and IsTrial then treats the license as a trial.
                 _currentActivation = new DNBClientActivation();

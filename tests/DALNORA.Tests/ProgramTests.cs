@@ -5,11 +5,15 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
 using AllaRia.Activation;
 using AllaRia.Core;
 using AllaRia.Core.Data;
+using AllaRia.Core.Security;
+using AllaRia.Core.Viewers;
 using AllaRia.WebServices;
 using DALNORA.Activation;
 using DALNORA.AppUpdates;
@@ -276,6 +280,79 @@ namespace DALNORA.Tests
 				AllaRia.Core.Viewers.External.ITextContainer doc = Assert.IsAssignableFrom<AllaRia.Core.Viewers.External.ITextContainer>(form.ViewManager.GetSelectedControl());
 				Assert.Equal("from script 42", doc.Text);
 				Assert.Empty(_messages.Shown);
+			}
+		}
+
+		/// <summary>Answers the next dialog: fill is given its input (first control), then OK.</summary>
+		private static void Answer(Action<Control> fill)
+		{
+			EventHandler idle = null;
+			idle = (s, e) =>
+			{
+				Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+				if (dlg == null) return;
+				Application.Idle -= idle;
+				fill(dlg.Controls[0]);
+				dlg.DialogResult = DialogResult.OK;
+			};
+			Application.Idle += idle;
+		}
+
+		[Fact]
+		public void SecurityMenuSignsEnvelopesAndEncryptsWithTheUsersCertificateOrAPassword()
+		{
+			// The test certificate (dalnora-test.pfx, made with openssl) goes into the user's "My"
+			// store. Mono finds its private key in the key container named by the SHA-256 of the
+			// certificate's signed part, where `certmgr -importKey` would put it.
+			X509Certificate2 cert = new X509Certificate2(Path.Combine(SampleServiceFixture.BinDir, "dalnora-test.pfx"), "dalnora", X509KeyStorageFlags.Exportable);
+			CspParameters csp = new CspParameters();
+			csp.KeyContainerName = "62F9854D5A2A963E5CC68D7066FB2233B9F07C28B7EE00B49A24A1A3E5C306F0";
+			RSACryptoServiceProvider key = new RSACryptoServiceProvider(csp);
+			key.ImportParameters(((RSA)cert.PrivateKey).ExportParameters(true));
+			key.PersistKeyInCsp = true;
+			X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+			store.Open(OpenFlags.ReadWrite);
+			store.Add(cert);
+			SecureSignatureProvider.Instance = new DNBSignatureProvider();
+			Action<Control> pickCert = c => ((ListBox)c).SelectedItem = ((ListBox)c).Items.Cast<X509Certificate2>().Single(i => i.Thumbprint == cert.Thumbprint);
+			DefaultTextContainer text = new DefaultTextContainer();
+			Func<SecureSignatureProvider.SecureOperation, bool> run = op => SecureSignatureProvider.PerformOperation(null, op, text);
+			try
+			{
+				text.Text = "Pay 100 to Ann";
+				Answer(pickCert);
+				Assert.True(run(SecureSignatureProvider.SecureOperation.Sign));
+				string signed = text.Text;
+				Assert.True(run(SecureSignatureProvider.SecureOperation.VerifySignature));
+				Assert.Equal("Pay 100 to Ann", text.Text);
+				System.Text.Encoding bytes = System.Text.Encoding.GetEncoding(28591);
+				text.Text = Convert.ToBase64String(bytes.GetBytes(bytes.GetString(Convert.FromBase64String(signed)).Replace("Pay 100", "Pay 900")));
+				Assert.False(run(SecureSignatureProvider.SecureOperation.VerifySignature));
+				Assert.StartsWith("The text is not signed, or it was changed after signing", _messages.Shown.Last());
+
+				text.Text = "Pay 100 to Ann";
+				Answer(pickCert);
+				Assert.True(run(SecureSignatureProvider.SecureOperation.Envelope));
+				Assert.True(run(SecureSignatureProvider.SecureOperation.OpenEnvelope));
+				Assert.Equal("Pay 100 to Ann", text.Text);
+
+				Answer(c => c.Text = "s3cret");
+				Assert.True(run(SecureSignatureProvider.SecureOperation.Encrypt));
+				Answer(c => c.Text = "wrong");
+				Assert.False(run(SecureSignatureProvider.SecureOperation.Decrypt));
+				Assert.Equal("The password is wrong, or the text was not encrypted with a password.", _messages.Shown.Last());
+				Answer(c => c.Text = "s3cret");
+				Assert.True(run(SecureSignatureProvider.SecureOperation.Decrypt));
+				Assert.Equal("Pay 100 to Ann", text.Text);
+				Assert.Equal(2, _messages.Shown.Count);
+			}
+			finally
+			{
+				SecureSignatureProvider.Instance = null;
+				store.Remove(cert);
+				store.Close();
+				key.PersistKeyInCsp = false;
+				key.Clear();
 			}
 		}
 	}
