@@ -337,9 +337,9 @@ namespace AllaRia.Core.Animation
 			Rectangle paintRect = GetPaintRect();
 
 			if ( IsVertical )
-				indicatorSize = new Size( paintRect.Width, (int) ( paintRect.Height * ( IndicatorLength / 100.0f ) ) );
+				indicatorSize = new Size( Math.Max( 1, paintRect.Width ), Math.Max( 1, (int) ( paintRect.Height * ( IndicatorLength / 100.0f ) ) ) );
 			else
-				indicatorSize = new Size( (int) ( paintRect.Width * ( IndicatorLength / 100.0f ) ), paintRect.Height );
+				indicatorSize = new Size( Math.Max( 1, (int) ( paintRect.Width * ( IndicatorLength / 100.0f ) ) ), Math.Max( 1, paintRect.Height ) );
 
 			return indicatorSize;
 		}
