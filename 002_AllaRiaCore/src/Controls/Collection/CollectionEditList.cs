@@ -32,6 +32,7 @@ namespace AllaRia.Core.Controls.Collection
         public class CollectionEditorEventArgs : EventArgs
         {
             private object Item;
+            public object AffectedItem { get { return Item; } }
             public CollectionEditorEventArgs(object item)
             {
                 Item = item;
@@ -42,6 +43,8 @@ namespace AllaRia.Core.Controls.Collection
         {
             private int OldPos = -1;
             private int NewPos = -1;
+            public int OldPosition { get { return OldPos; } }
+            public int NewPosition { get { return NewPos; } }
 
             public ItemMovedEventArgs(object item, int oldPos, int newPos)
                 : base(item)
@@ -574,10 +577,10 @@ namespace AllaRia.Core.Controls.Collection
 					_collection = obj2;
 				}
                 else
-					Collection.Remove(obj);
+					Collection.RemoveAt(index);
 				
 				int selectedIndex = SelectedIndex;
-				Items.Remove(obj);
+				Items.RemoveAt(index);
 				// Keeps the selection at the same position, clamped to the new last item; when the
 				// list becomes empty, newIndex is -1 and the selection is left unchanged.
 				int newIndex = Math.Min(selectedIndex, Items.Count - 1);
@@ -701,8 +704,13 @@ namespace AllaRia.Core.Controls.Collection
 		public void CreateNewCollection(bool silent)
 		{
 			// CollectionType must be set here; GetElementType returns null for non-array types, so
-			// elementType.Name requires an array type.
+			// those fall back to the integer indexer's type.
 			Type elementType = CollectionType.GetElementType();
+			if(elementType == null)
+			{
+				PropertyInfo itemProp = CollectionType.GetProperty("Item", new Type[]{typeof(int)});
+				elementType = itemProp != null ? itemProp.PropertyType : typeof(object);
+			}
 			if(silent || MessageBoxProvider.Instance.Show(this, string.Format("This will create a new collection of '{0}' elements. Are you sure?", elementType.Name), "Create Collection", MessageBoxButtons.OKCancel) == DialogResult.OK)
 			{
 				try
