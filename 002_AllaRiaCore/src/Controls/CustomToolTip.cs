@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel.Design;
@@ -29,6 +30,9 @@ namespace AllaRia.Core.Controls
         ItemImageAlign _imageAlign = ItemImageAlign.Middle;
 
         object _data;
+
+        // Data given to each control through SetCustomToolTip, looked up when its tip pops up.
+        Dictionary<Control, object> _controlData = new Dictionary<Control, object>();
 
         public object TipData
         {
@@ -118,6 +122,7 @@ namespace AllaRia.Core.Controls
         public void SetCustomToolTip(Control ctrl, object data)
         {
             TipData = data;
+            _controlData[ctrl] = data;
             // TipData is set first because OnGenerateTip reads it; for an INamedObject this also
             // sets ToolTipTitle as a side effect, so the title follows the last control given a
             // tip.
@@ -153,6 +158,10 @@ namespace AllaRia.Core.Controls
              *  Size something reasonably sensible and then check if we are about to exceed the graphics 
              *  boundary. Resize accordingly if we do.
              */
+
+            object ctrlData;
+            if (e.AssociatedControl != null && _controlData.TryGetValue(e.AssociatedControl, out ctrlData))
+                TipData = ctrlData;
 
             if (this.TipData is INamedObject)
             {
