@@ -50,35 +50,35 @@ namespace AllaRia.Core.Controls
 			set	{ _textMargin = value; this.Invalidate(); }
 		}
 
-		[Category("Extended"), Description("The top-left edge radius used for rounded corners in the cutout"), DefaultValue(0f)]
+		[Category("Extended"), Description("The top-left edge radius used for rounded corners in the cutout"), DefaultValue(30f)]
 		public float RadiusTopLeft
 		{
 			get	{ return _cutoutTopLeft; }
 			set {_cutoutTopLeft = value; ReCalcAll();}
 		}
 
-		[Category("Extended"), Description("The top-right edge radius used for rounded corners in the cutout"), DefaultValue(0f)]
+		[Category("Extended"), Description("The top-right edge radius used for rounded corners in the cutout"), DefaultValue(30f)]
 		public float RadiusTopRight
 		{
 			get { return _cutoutTopRight; }
 			set {_cutoutTopRight = value; ReCalcAll();}
 		}
 
-		[Category("Extended"), Description("The bottom-left edge radius used for rounded corners in the cutout"), DefaultValue(0f)]
+		[Category("Extended"), Description("The bottom-left edge radius used for rounded corners in the cutout"), DefaultValue(30f)]
 		public float RadiusBottomLeft
 		{
 			get {return _cutoutBotLeft;}
 			set {_cutoutBotLeft = value; ReCalcAll();}
 		}
 
-		[Category("Extended"), Description("The bottom-right edge radius used for rounded corners in the cutout"), DefaultValue(0f)]
+		[Category("Extended"), Description("The bottom-right edge radius used for rounded corners in the cutout"), DefaultValue(30f)]
 		public float RadiusBottomRight
 		{
 			get { return _cutoutBotRight; }
 			set {_cutoutBotRight = value; ReCalcAll();}
 		}
 
-		[Category("Extended"), Description("Smoothing mode used to draw the button"), DefaultValue(SmoothingMode.None)]
+		[Category("Extended"), Description("Smoothing mode used to draw the button"), DefaultValue(SmoothingMode.AntiAlias)]
 		public System.Drawing.Drawing2D.SmoothingMode SmoothingMode
 		{
 			get { return _smoothing; }
@@ -119,7 +119,7 @@ namespace AllaRia.Core.Controls
 		public ContentAlignment	ImageAlign
 		{
 			get { return _imageAlign; }
-			set	{ _imageAlign = value; ReCalcAll(); }
+			set	{ _imageAlign = value; _formatText = null; ReCalcAll(); }
 		}
 
 		[Category("Extended"), Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible), Description("Text to display")]
@@ -205,7 +205,7 @@ namespace AllaRia.Core.Controls
 		/// </summary>
 		protected StringFormat GetTextFormat()
 		{
-			// The cached format is reused until TextAlign changes. The null check covers the first
+			// The cached format is reused until TextAlign or ImageAlign changes. The null check covers the first
 			// call, when the last alignment already equals the MiddleCenter default.
 			if( TextAlign == _lastAlignment && _formatText != null)
 				return _formatText;
@@ -417,6 +417,7 @@ namespace AllaRia.Core.Controls
 			r.Translate(0, CutoutDepth);
 			Region reg = new Region(_cutoutShape);
 			reg.Intersect(r);
+			r.Dispose();
 			return reg;
 		}
 
@@ -448,7 +449,8 @@ namespace AllaRia.Core.Controls
 				_cutoutRender.Draw(g);
 
 				if(DrawClipped)
-					g.Clip = GetInternalClip();
+					using(Region clip = GetInternalClip())
+						g.Clip = clip;
 
 				if(Image != null)
 				{
@@ -464,7 +466,8 @@ namespace AllaRia.Core.Controls
 				_cutoutRender.Draw(g);
 
 				if(DrawClipped)
-					g.Clip = GetInternalClip();
+					using(Region clip = GetInternalClip())
+						g.Clip = clip;
 				
 				//  draw the image disabled
 				if(Image != null)
@@ -477,6 +480,7 @@ namespace AllaRia.Core.Controls
 
 				g.DrawString(Text, Font, _disabledTextBrush, (RectangleF)rectText, strFmt);
 			}
+			textBrush.Dispose();
 		}
 		#endregion
 		
