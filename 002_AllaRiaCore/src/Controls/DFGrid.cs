@@ -352,7 +352,8 @@ namespace AllaRia.Core.Controls
                         // adjust the length of the textbox to account for maxlength property in datatable
                         _txtViewer.SetMaxLength(dataCol.MaxLength);
 
-                    _txtViewer.ShowDialog(this);
+                    if (_txtViewer.ShowDialog(this) == DialogResult.OK && !selectedCol.ReadOnly)
+                        selectedCell.Value = _txtViewer.ContentText;
                 }
             }
             catch (Exception ex)
