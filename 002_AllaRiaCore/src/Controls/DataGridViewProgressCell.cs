@@ -56,8 +56,8 @@ namespace AllaRia.Core.Controls
         /// </summary>
         public DataGridViewProgressCell()
         {
-            // Paint unboxes the value as float, so the cell value must be a boxed float. Null or
-            // another boxed type such as int or double throws.
+            // Paint converts the value to float. Null paints as zero, and int or double values
+            // are converted.
             this.ValueType = typeof(float);            
         }
 
@@ -75,7 +75,7 @@ namespace AllaRia.Core.Controls
 
         protected override void Paint(Graphics g, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            float progressVal = (float)value;
+            float progressVal = (value == null || value is DBNull) ? 0f : Convert.ToSingle(value);
             // The value is a percent, so 45 becomes 0.45.
             float percentage = (float)progressVal / 100.0f;
             
@@ -152,7 +152,7 @@ namespace AllaRia.Core.Controls
                 {
                     // The caption on the current row uses the selection fore colour.
                     g.DrawString(caption, cellStyle.Font,
-                        this.DataGridView.CurrentRow.Index == rowIndex ? new SolidBrush(cellStyle.SelectionForeColor) : brushFore,
+                        this.DataGridView.CurrentRow != null && this.DataGridView.CurrentRow.Index == rowIndex ? new SolidBrush(cellStyle.SelectionForeColor) : brushFore,
                         barOutline, sf);
                 }
             }
