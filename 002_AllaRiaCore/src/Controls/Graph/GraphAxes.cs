@@ -15,13 +15,12 @@ namespace AllaRia.Core.Controls.Graph
         public enum AxisElementType
         {
             /// <summary>
-            /// Ticks is zero, so ShouldDisplayElement(Ticks) is always true, and Grid (3) equals
-            /// Labels | Axis, so it reads as shown whenever both labels and axis are shown.
+            /// Each element has its own bit, so elements can be shown or hidden independently.
             /// </summary>
-            Ticks = 0,
+            Ticks = 8,
             Labels = 1,
             Axis = 2,
-            Grid = 3,
+            Grid = 16,
             Title = 4,            
         }
         #endregion
@@ -47,7 +46,7 @@ namespace AllaRia.Core.Controls.Graph
         /// <summary>
         /// Matches the initial value of DisplayElements.
         /// </summary>
-        public const AxisElementType StandardElements = AxisElementType.Labels | AxisElementType.Axis | AxisElementType.Title;
+        public const AxisElementType StandardElements = AxisElementType.Labels | AxisElementType.Axis | AxisElementType.Ticks | AxisElementType.Title;
         public GraphAxis() : this(OrientationType.Horizontal) {}
 
         private string _title;
@@ -108,7 +107,7 @@ namespace AllaRia.Core.Controls.Graph
             this.Thickness = 4.0f;
             this.Color = (SerializableColor)SystemColors.GrayText;
         }
-        private AxisElementType _displayElements = AxisElementType.Labels | AxisElementType.Axis | AxisElementType.Title;
+        private AxisElementType _displayElements = AxisElementType.Labels | AxisElementType.Axis | AxisElementType.Ticks | AxisElementType.Title;
         [Category("Axis"), Description("Elements to display")]
         public AxisElementType DisplayElements {
             get {
@@ -120,8 +119,7 @@ namespace AllaRia.Core.Controls.Graph
         }
         
         /// <summary>
-        /// Needs every bit of elem to be set, so the zero and combined values above do not test a
-        /// single flag.
+        /// Needs every bit of elem to be set.
         /// </summary>
         public bool ShouldDisplayElement(AxisElementType elem) {
             return (DisplayElements & elem) == elem;
