@@ -457,12 +457,8 @@ namespace AllaRia.Core.Controls.Graph {
 									#region Draw points by unit
 
 									for(float valueSum = graphRect.Left + intervalX; 
-										valueSum <= graphRect.Right; valueSum += intervalX) {
+										intervalX > 0 && valueSum <= graphRect.Right; valueSum += intervalX) {
 
-
-										g.DrawLine(gridPen, 
-											valueSum, rect.Top, 
-											valueSum, rect.Bottom);
 				
 										// Draw the grid line
 										if(XAxis.ShouldDisplayElement(GraphAxis.AxisElementType.Grid)) {
@@ -512,10 +508,6 @@ namespace AllaRia.Core.Controls.Graph {
 											(rx - lastValue) > 5) {
 
 											lastValue = rx;
-
-											g.DrawLine(gridPen, 
-												rx, rect.Top, 
-												rx, rect.Bottom);
 				
 											// Draw the grid line
 											if(XAxis.ShouldDisplayElement(GraphAxis.AxisElementType.Grid)) {
