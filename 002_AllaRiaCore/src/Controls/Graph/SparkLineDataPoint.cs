@@ -159,13 +159,13 @@ namespace AllaRia.Core.Controls.Graph {
         }
         
         /// <summary>
-        /// The hit box is the point style size plus the sensitivity on each side, but it is
-        /// anchored a full size up and left of the rendered point, so it does not centre on it.
+        /// The hit box is the point style size plus the sensitivity on each side, centred on
+        /// the rendered point.
         /// </summary>
         public SparkGraphHitInfo HitTest(Point mousePoint, SparkLineRenderOptions options) {
             float sense = options.HitSensitivity;
             SizeF s = options.DefaultPointStyle.Size;
-            RectangleF rect = new RectangleF(RenderedPoint.X  - s.Width - sense, RenderedPoint.Y - s.Height - sense, s.Width + 2*sense, s.Height + 2*sense);
+            RectangleF rect = new RectangleF(RenderedPoint.X  - s.Width/2 - sense, RenderedPoint.Y - s.Height/2 - sense, s.Width + 2*sense, s.Height + 2*sense);
             SparkGraphHitInfo ret = new SparkGraphHitInfo(SparkGraphHitInfo.HitType.None);
             // On a miss the result keeps HitType.None with no data point attached.
             if (Utils.PointInRect(mousePoint, rect)) {
