@@ -255,7 +255,7 @@ namespace AllaRia.Core.Controls.Graph
 
 					// render the average line
 					double avgLineY = (graphRect.Top + graphRect.Height) 
-						- (Math.Abs(stats.AverageY - stats.MinY) * scaleY);
+						- (Math.Abs(stats.AverageY - (options.ScaleYMethod == SparkLineRenderOptions.ScaleMethod.ToFit ? stats.MinY : dataBounds.MinY)) * scaleY);
 
 					// render the standard dev
 					if (options.ShouldRenderElement(SparkLineRenderOptions.DisplayElement.StandardDeviation))
@@ -447,7 +447,7 @@ namespace AllaRia.Core.Controls.Graph
 
 			/// <summary>
 			/// Holds the brushes for one render call. A style colour of Transparent leaves its
-			/// brush null, and FillEllipse is then given that null.
+			/// brush null, and that fill is then skipped when drawing points.
 			/// </summary>
 			protected class RenderBrushes
 				{
@@ -584,7 +584,8 @@ namespace AllaRia.Core.Controls.Graph
 					}
 				float hw = (sz.Width) / 2;
 				float hh = (sz.Height) / 2;
-				g.FillEllipse(brush, pt.X - hw, pt.Y - hh, sz.Width, sz.Height);
+				if (brush != null)
+					g.FillEllipse(brush, pt.X - hw, pt.Y - hh, sz.Width, sz.Height);
 				}
 
 			/// <summary>
