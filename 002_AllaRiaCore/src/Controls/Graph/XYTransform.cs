@@ -66,9 +66,9 @@ namespace AllaRia.Core.Controls.Graph
 		public double GetDataValueY(double screenYValue)
 		{
 			// This inverts GetScreenValueY for results at or above MinY. With Bottom 100, ScaleY 2
-			// and MinY 10: screen 60 gives |(60-100)/2 - 10| = 30.
-			double dataY = Math.Abs(
-				(screenYValue - this.ScreenDataArea.Bottom) / this.ScaleY - this.DataBounds.MinY);
+			// and MinY 10: screen 60 gives (100-60)/2 + 10 = 30.
+			double dataY = 
+				(this.ScreenDataArea.Bottom - screenYValue) / this.ScaleY + this.DataBounds.MinY;
 			return dataY;
 		}
 
