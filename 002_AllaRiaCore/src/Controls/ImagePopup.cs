@@ -209,7 +209,7 @@ namespace AllaRia.Core.Controls
 		public ImagePopup(int x, int y, 
 						  ImageList p_ilImages, int nNumColumns)
 		{
-			InitPanels(x, y, p_ilImages, nNumColumns, PanelSize);
+			InitPanels(x, y, p_ilImages, nNumColumns, p_ilImages != null ? p_ilImages.ImageSize : PanelSize);
 		}
 
 		public ImagePopup(int x, int y, 
