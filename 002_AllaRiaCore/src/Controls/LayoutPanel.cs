@@ -151,7 +151,7 @@ namespace AllaRia.Core.Controls
 				return;  //  layout if we don't have to
 
 			//  how many item widths can we get in the size we have?
-			int nWidthBy = nMaxWidth / nWidth;
+			int nWidthBy = (nMaxWidth + LayoutSpacing.Width) / (nWidth + LayoutSpacing.Width);
 			
 			int nX = 0;
 			int nY = 0;
@@ -224,6 +224,7 @@ namespace AllaRia.Core.Controls
 				{
 					nX = LayoutBorder.Width;
 					nY += nRowHeight + LayoutSpacing.Height;
+					nRowHeight = 0;
 				}
 
 				ctrl.Location = new Point(nX, nY);
