@@ -536,8 +536,8 @@ namespace AllaRia.Core.Controls
 							{
 								Graphics ourGraph = CreateGraphics();
 								// drawing on an off-screen buffer to reduce glitchyness
-								if(_bmpOffscreen == null || _bmpOffscreen.Width != imageRect.Width || _bmpOffscreen.Height != imageRect.Height)
-									_bmpOffscreen = new Bitmap(imageRect.Width,imageRect.Height,ourGraph);
+								if(_bmpOffscreen == null || _bmpOffscreen.Width != ClientSize.Width || _bmpOffscreen.Height != ClientSize.Height)
+									_bmpOffscreen = new Bitmap(ClientSize.Width,ClientSize.Height,ourGraph);
 								Graphics offGraph = Graphics.FromImage(_bmpOffscreen);
 								offGraph.SmoothingMode = SmoothingMode.None;
 								// clear to background 
@@ -599,6 +599,7 @@ namespace AllaRia.Core.Controls
 								ourGraph.DrawImageUnscaled(_bmpOffscreen,0,0,_bmpOffscreen.Width,_bmpOffscreen.Height);
 								// reset our clip region
 								ourGraph.Clip = oldClip;
+								myClip.Dispose();
 								// cleanup
 								ourGraph.Dispose();
 								ourGraph = null; 
