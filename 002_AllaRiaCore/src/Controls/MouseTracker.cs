@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace AllaRia.Core.Controls
@@ -113,7 +114,7 @@ namespace AllaRia.Core.Controls
 		/// <summary>
 		/// Update interval in milliseconds
 		/// </summary>
-		[DefaultValue(100), Description("Update interval in milliseconds")]
+		[DefaultValue(500), Description("Update interval in milliseconds")]
 		public Int32 UpdateInterval
 		{
 			get { return _timer.Interval; }
@@ -135,8 +136,10 @@ namespace AllaRia.Core.Controls
 
 			// Compared with this control's owning process to tell whether the cursor is over the
 			// host application.
-			Int32 childProcessId = Win32.GetWindowThreadProcessId(Win32.WindowFromPoint(lpPoint.x, lpPoint.y), 0);
-			Int32 parentProcessId = Win32.GetWindowThreadProcessId(this.Handle.ToInt32(), 0);
+			Int32 childProcessId;
+			GetWindowProcessId(new IntPtr(Win32.WindowFromPoint(lpPoint.x, lpPoint.y)), out childProcessId);
+			Int32 parentProcessId;
+			GetWindowProcessId(this.Handle, out parentProcessId);
 
 			if (PositionChange != null)
 			{
@@ -191,6 +194,9 @@ namespace AllaRia.Core.Controls
 		private System.ComponentModel.Container components;
 		private System.Windows.Forms.Timer  _timer;
 		private Boolean _isExecuting;
+
+		[DllImport("user32.dll", EntryPoint = "GetWindowThreadProcessId")]
+		private static extern Int32 GetWindowProcessId(IntPtr hWnd, out Int32 processId);
 		#endregion
 
 	}
