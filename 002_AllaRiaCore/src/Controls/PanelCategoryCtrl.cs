@@ -545,7 +545,7 @@ namespace AllaRia.Core.Controls {
                 if ((p.Controls.Count > 0)) {
                     Control c = p.Controls[0];
                     c.Location = new System.Drawing.Point(0, 0);
-                    c.Size = ClientRectangle.Size;
+                    c.Size = p.ClientRectangle.Size;
                 }
             }
         }
