@@ -109,6 +109,9 @@ namespace AllaRia.Core.Controls.Rules
             Form Form = (Form)type.Editor;
             if (Form.ShowDialog() == DialogResult.OK)
             {
+                int exprIndex = this.Expressions.IndexOf(this.ilbRules.SelectedItem);
+                if (exprIndex >= 0)
+                    this.Expressions[exprIndex] = type.Editor.Expression;
                 this.ilbRules.Items[ilbRules.SelectedIndex] = type.Editor.Expression;
 
                 this.UpdateControls();
