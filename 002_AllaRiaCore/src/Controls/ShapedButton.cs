@@ -164,8 +164,8 @@ namespace AllaRia.Core.Controls {
           back = new SolidBrush( BackHilight );
           break;
         case RenderHint.Pressed:
-          // The pressed fill matches the base class and is derived from ForeColor.
-          back = new SolidBrush( ControlPaint.Light(ForeColor) );
+          // The pressed fill uses the BackPressed color.
+          back = new SolidBrush( BackPressed );
           break;
         case RenderHint.Normal:
         default:
