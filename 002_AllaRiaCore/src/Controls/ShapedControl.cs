@@ -311,7 +311,7 @@ namespace AllaRia.Core.Controls {
     /// </summary>
     [Description("Smoothing mode used to draw the control")]
     [Category("Extended")]
-    [DefaultValue(SmoothingMode.None)]
+    [DefaultValue(SmoothingMode.AntiAlias)]
     public SmoothingMode SmoothingMode {
       get { return _smoothing; }
       set {
@@ -460,8 +460,8 @@ namespace AllaRia.Core.Controls {
           y = rect.Top + ImageOffset.Height;
           break;
         default:
-          x += (rect.Left + ImageOffset.Width);
-          y += (rect.Top + ImageOffset.Height);
+          x += rect.Left;
+          y += rect.Top;
           break;
       }
       return new Rectangle( x, y, Image.Width, Image.Height );
@@ -788,7 +788,7 @@ namespace AllaRia.Core.Controls {
           _currentStyle = RenderHint.Normal;
           Invalidate();
         }
-        g = null;
+        g.Dispose();
       }
     }
 
