@@ -343,6 +343,7 @@ namespace AllaRia.Core.Controls
                 }
             }
 
+            _parentMenuItem.DropDownOpening -= _parentMenuItem_DropDownOpening;
             // Clearing this state lets AddToMenu install the items again.
             _parentMenuItemPreviouslyExisted = false;
             _parentMenuItem = null;
