@@ -52,8 +52,8 @@ namespace AllaRia.Core.Controls.UIEditors
 					try
 					{
 						// A null value throws here and is caught, logged and treated as no data
-						// set; subclasses of DataSet are also treated as none.
-						if (value.GetType() == typeof (DataSet)) ds = (DataSet)value;
+						// set; subclasses of DataSet are accepted as well.
+						if (typeof (DataSet).IsAssignableFrom(value.GetType())) ds = (DataSet)value;
 					}
 					catch (Exception exc)
 					{
