@@ -644,9 +644,9 @@ namespace AllaRia.Core.Data
                 DataSetEditorControl.LoadDataSetFromFile(filename);
             
             bool loaded = set != null;
-            this.DataSet = set;
             if (loaded)
             {
+                this.DataSet = set;
                 this._filename = filename;
                 this._existsOnDisk = true;
             }
@@ -697,7 +697,7 @@ namespace AllaRia.Core.Data
                 try
                 {
                     // Old way SECOND, because they will quietly upgrade to new type
-                    if (!oldWey) contents = AllaRia.Core.Utils.XML.LoadFromFle(filename);
+                    if (!oldWey) { contents = AllaRia.Core.Utils.XML.LoadFromFle(filename); oldWey = true; }
 
                     // Only load it up if it's a dataset
                     if (contents is DataSet)
@@ -1665,7 +1665,7 @@ namespace AllaRia.Core.Data
 
 			if (this._savedlg.ShowDialog(this) != DialogResult.OK)
 			{
-				return false;
+				return true;
 			}
 			else
 			{
