@@ -131,7 +131,7 @@ namespace AllaRia.Core.Data
                     ms.Seek(0, System.IO.SeekOrigin.Begin);
                     // The reader detects the byte order mark written by the StreamWriter, so it
                     // does not appear in the result.
-                    using (StreamReader sr = new StreamReader(ms))
+                    using (StreamReader sr = new StreamReader(ms, Encoding))
                     {
                         outputxml = sr.ReadToEnd();
                     }
