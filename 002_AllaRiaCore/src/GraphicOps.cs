@@ -156,7 +156,10 @@ namespace AllaRia.Core
 					throw new System.Exception(String.Format("The image at the URL you provided is in an unsupported format ({0}).  Uploaded images must be in either JPEG, GIF, BMP, TIFF, PNG, or WMF formats.", fileType));
 				}
 				// The response is closed after the bitmap is built from its stream.
-				newBmp = new Bitmap(webresp.GetResponseStream()); 
+				using (Bitmap streamBmp = new Bitmap(webresp.GetResponseStream()))
+				{
+					newBmp = new Bitmap(streamBmp);
+				}
 				webresp.Close();  
 			}
 			catch (Exception)
@@ -340,8 +343,8 @@ namespace AllaRia.Core
 				rectArea.Inflate(-off, -off);
 				// The helper's parameter order is top-left, top-right, bottom-right, bottom-left,
 				// while this method's is top-left, top-right, bottom-left, bottom-right, so the
-				// third and fourth radii are passed in that order.
-				path = CalcRoundRect(rectArea, radiusTopLeft, radiusTopRight, radiusBottomLeft, radiusBottomRight);
+				// third and fourth radii are swapped when passed.
+				path = CalcRoundRect(rectArea, radiusTopLeft, radiusTopRight, radiusBottomRight, radiusBottomLeft);
 				if (interiorFillColor != Color.Transparent)
 				{
 					if (interiorFillColor2 == Color.Empty)
@@ -384,13 +387,13 @@ namespace AllaRia.Core
 		{
 			GraphicsPath r = new GraphicsPath();
 
-			// The top edge's end point subtracts both top radii, which is also where the top-right
-			// arc is placed, so the arc and line meet; with no radii the edge runs the full width.
-			r.AddLine(p_X + p_LeftTopRadius, p_Y, p_X + p_width - p_LeftTopRadius - p_RightTopRadius, p_Y);
+			// The top edge's end point is where the top-right arc is placed, so the arc and line
+			// meet; with no radii the edge runs the full width.
+			r.AddLine(p_X + p_LeftTopRadius, p_Y, p_X + p_width - 2 * p_RightTopRadius, p_Y);
 			// A zero radius skips the arc and the next line joins straight on, giving a square
 			// corner.
 			if (p_RightTopRadius != 0)
-				r.AddArc(p_X + p_width - p_LeftTopRadius - p_RightTopRadius, p_Y, p_RightTopRadius*2, p_RightTopRadius*2, 270, 90);
+				r.AddArc(p_X + p_width - 2 * p_RightTopRadius, p_Y, p_RightTopRadius*2, p_RightTopRadius*2, 270, 90);
 
 			r.AddLine(p_X + p_width, p_Y + p_RightTopRadius, p_X + p_width, p_Y + p_height - p_RightTopRadius - p_RightBottomRadius);
 			if (p_RightBottomRadius != 0)
@@ -498,7 +501,7 @@ namespace AllaRia.Core
 				if (vertical)
 					DrawDivit(g, left, y, brushDark, brushLight);
 				else
-					DrawDivit(g, y, top, brushDark, brushLight);
+					DrawDivit(g, y - top + left, top, brushDark, brushLight);
 			}
 		}
 
