@@ -160,7 +160,7 @@ namespace AllaRia.Core
 		public static byte[] LoadByteArray( string filename )
 		{
 			byte[] bytes = null ;
-			using ( BinaryReader rdr = new BinaryReader( File.Open( filename, FileMode.Open ) ) )
+			using ( BinaryReader rdr = new BinaryReader( File.Open( filename, FileMode.Open, FileAccess.Read ) ) )
 			{
 				bytes = new byte[ rdr.BaseStream.Length ] ;
 				rdr.Read( bytes, 0, bytes.Length ) ;
