@@ -746,12 +746,22 @@ namespace AllaRia.Core.Viewers {
       try {
         // Without a file name, saving always goes through the dialog.
         if (saveAs || string.IsNullOrEmpty(FileName)) {
-          SaveAs();
+          bool wasOnDisk = _existsOnDisk;
+          _existsOnDisk = false;
+          try {
+            SaveAs();
+            didsave = _existsOnDisk;
+          }
+          finally {
+            if (!_existsOnDisk) {
+              _existsOnDisk = wasOnDisk;
+            }
+          }
         }
         else {
           Save();
+          didsave = true;
         }
-        didsave = true;
       }
       catch (Exception ex) {
         // Errors are shown to the user here instead of propagating, and the method returns false.
@@ -905,17 +915,20 @@ namespace AllaRia.Core.Viewers {
     public static GraphViewer LoadFile(string filename, Type docType) {
       GraphViewer graph = null;
       try {
-        using (FileStream fs = new FileStream(filename, FileMode.Open)) {
+        using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read)) {
           XmlTextReader xtr = new XmlTextReader(fs);
           // DTDs are refused, so a file that contains one fails to load.
           xtr.DtdProcessing = DtdProcessing.Prohibit;
           XmlSerializer serializer = new XmlSerializer(docType);
           // docType must be GraphDoc or derive from it, or this cast throws.
           GraphDoc doc = (GraphDoc)serializer.Deserialize(xtr);
-          Type viewerType = Type.GetType(doc.ViewerTypeName);
+          Type viewerType = string.IsNullOrEmpty(doc.ViewerTypeAsm) ? null : Type.GetType(doc.ViewerTypeName + ", " + doc.ViewerTypeAsm);
+          if (viewerType == null) {
+            viewerType = Type.GetType(doc.ViewerTypeName);
+          }
           // A type that resolves but does not derive from GraphViewer is rejected before any
           // instance is created.
-          if (viewerType != null && !typeof(GraphViewer).IsAssignableFrom(viewerType)) {
+          if (viewerType == null || !typeof(GraphViewer).IsAssignableFrom(viewerType)) {
             throw new InvalidCastException(string.Format("{0} is not a graph viewer type.", doc.ViewerTypeName));
           }
           // Passing true marks the new viewer as existing on disk, so IsDirty reports false for a
