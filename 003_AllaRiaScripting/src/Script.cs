@@ -289,12 +289,13 @@ namespace AllaRia.Scripting
          
                     foreach (string s in NormalizationKeys.Keys)
                     {
-                        // Every key is tried in turn, so a path already rewritten by one key can
-                        // be tested again by later keys; key order in the dictionary can change
-                        // the result when folders overlap.
+                        // Keys are tried in turn and the first match rewrites the path and ends
+                        // the search; key order in the dictionary can change the result when
+                        // folders overlap.
                         if (nfo.Path != null && dirName.StartsWith(NormalizationKeys[s].ToLower()))
                         {
                             nfo.Path = s + nfo.Path.Substring(NormalizationKeys[s].Length);
+                            break;
                         }
                     }
                 }
