@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 
@@ -37,6 +38,7 @@ namespace AllaRia.Scripting
 			// Error set and Success still false.
 			try
 			{
+				_schemaDone.Clear();
 				// reflect the wrapper class
 				Type rootType = ExecParams.WrapperClassType;
 				// self reference keyword
@@ -72,6 +74,11 @@ namespace AllaRia.Scripting
 
 		// split by namespace character
 		private static readonly char[] _namespaceSplit = new char[] { '.', '+' };
+
+		// types currently being expanded by GetSchema on the present path
+		private readonly HashSet<Type> _schemaPath = new HashSet<Type>();
+		// word lists of the types GetSchema has finished, shared by every later use of the type
+		private readonly Dictionary<Type, AutoCompeleteWords> _schemaDone = new Dictionary<Type, AutoCompeleteWords>();
 
 		/// <summary>
 		/// Walks or creates one namespace item per segment except the last. For "A.B+C", A and B
@@ -124,6 +131,13 @@ namespace AllaRia.Scripting
 		/// </summary>
 		public AutoCompeleteWords GetSchema(Type classType)
 		{
+			AutoCompeleteWords done;
+			if (_schemaDone.TryGetValue(classType, out done))
+				return done;
+			// a type already being expanded further up the path gets no sub items
+			if (!_schemaPath.Add(classType))
+				return null;
+
 			// we're going to put this lot in there
 			AutoCompeleteWords wordList = new AutoCompeleteWords();
 			
@@ -218,12 +232,12 @@ namespace AllaRia.Scripting
 			finally
 			{
 				wordList.EndUpdates();
+				_schemaPath.Remove(classType);
 			}
 
 			// do not return an empty word list
-			if (wordList.Count != 0)
-				return wordList;
-			return null;
+			_schemaDone[classType] = (wordList.Count != 0) ? wordList : null;
+			return _schemaDone[classType];
 		}
 	}
 }
