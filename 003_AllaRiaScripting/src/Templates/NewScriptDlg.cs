@@ -148,8 +148,10 @@ namespace AllaRia.Scripting.Templates
             item.Name = template.Name;
             item.ImageIndex = template.ImageIndex;
             item.Tag = template;
-            // The description sub-item is added only when there is text, so calling this again on
-            // an existing item can add a second sub-item.
+            // Any earlier description sub-item is removed first, and a new one is added only when
+            // there is text, so calling this again on an existing item keeps one sub-item at most.
+            while (item.SubItems.Count > 1)
+                item.SubItems.RemoveAt(1);
             if (!string.IsNullOrEmpty(template.Description))
                 item.SubItems.Add(template.Description);
 
