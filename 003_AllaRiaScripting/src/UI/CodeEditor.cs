@@ -34,6 +34,7 @@ namespace AllaRia.Scripting.UI
         private PageSettings pageSettings;
 
         private bool _isDirty;
+        private bool _saveAsWritten;
 
         private static ScintillaConfig _defaultConfig = null;
         private static AppProperties _defaultProps = null;
@@ -128,6 +129,7 @@ namespace AllaRia.Scripting.UI
         private void CodeEditor_SavePointReached(object sender, SavePointReachedEventArgs e)
         {
             _isDirty = false;
+            _saveAsWritten = true;
         }
 
         private void CodeEditor_Modified(object sender, ModifiedEventArgs e)
@@ -481,13 +483,15 @@ namespace AllaRia.Scripting.UI
                 // Save As is used whenever there is no file name yet, even when saveAs is false.
                 if (saveAs || String.IsNullOrEmpty(this.FileName))
                 {
+                    _saveAsWritten = false;
                     SaveAs();
+                    success = _saveAsWritten;
                 }
                 else
                 {
                     Save();
+                    success = true;
                 }
-                success = true;
             }
             catch (Exception ex)
             {
@@ -514,8 +518,8 @@ namespace AllaRia.Scripting.UI
         }
 
         /// <summary>
-        /// Cancelling the dialog changes nothing and raises no error, so DoSave still reports
-        /// success.
+        /// Cancelling the dialog changes nothing and raises no error, and DoSave then reports
+        /// that nothing was saved.
         /// </summary>
         public virtual void SaveAs()
         {
