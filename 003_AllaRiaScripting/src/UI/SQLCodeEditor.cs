@@ -113,7 +113,8 @@ namespace AllaRia.Scripting.UI
             }
 
             // Clears the finished worker so that the next update can start a new one.
-            _currentWorker = null;
+            if (ReferenceEquals(_currentWorker, sender))
+                _currentWorker = null;
         }
     }
 }
