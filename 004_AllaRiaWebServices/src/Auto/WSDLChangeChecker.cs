@@ -138,6 +138,7 @@ namespace AllaRia.WebServices.Auto
         void collector_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             WSDLCollectorResult result = (WSDLCollectorResult)e.Result;
+            List<ProxyGen.ProxyDescriptor> toStart = new List<ProxyGen.ProxyDescriptor>();
 
             foreach (ProxyGen.ProxyDescriptor descriptor in result.Locations)
             {
@@ -152,16 +153,16 @@ namespace AllaRia.WebServices.Auto
                     }
 
                     _activeChecks.Add(descriptor.WSDLLocation);
+                    toStart.Add(descriptor);
                 }
             }
 
             // start worker updates
 
             bool endNow = true;
-            // Second pass: one update worker per descriptor not yet outdated. The active-list
-            // check does not apply here, so a location already being checked still gets another
-            // worker.
-            foreach (ProxyGen.ProxyDescriptor descriptor in result.Locations)
+            // Second pass: one update worker per descriptor marked active in the first pass, so a
+            // location already being checked gets no other worker.
+            foreach (ProxyGen.ProxyDescriptor descriptor in toStart)
             {
                 // if no outdated
                 if (!descriptor.IsOutdated)
