@@ -58,6 +58,7 @@ namespace AllaRia.WebServices.ProxyGen
 				lock(this)
 				{
 					_wsdlSource = value;
+					_wsdlSourceMD5 = null;
 					LatestWSDLSource = null;
 				}
 			}
