@@ -65,6 +65,7 @@ namespace AllaRia.WebServices.ProxyGen
 			// Drops the importer from any earlier call so its descriptions and schemas are not
 			// carried into this build; the getter then supplies a fresh one.
 			ServiceDescImp = null;
+			Schemas = null;
 
 			if (createParams.AllowSOAPMessageAccess)
 			{
@@ -111,9 +112,13 @@ namespace AllaRia.WebServices.ProxyGen
 			CodeNamespace cns = new CodeNamespace();
 
 			// This must run before Import, because it is the step that fills the importer with
-			// descriptions and schemas. Without retrieval it adds nothing, and Import sees an
-			// empty importer.
+			// descriptions and schemas. Without retrieval it adds nothing, so the parsed
+			// description is added here instead.
 			ImportSchemas(createParams);
+			if (!createParams.RetrieveWSDL)
+			{
+				ServiceDescImp.AddServiceDescription(desc, null, null);
+			}
 
 			ServiceDescImp.ProtocolName = "Soap";
 			if (createParams.TurnFieldsIntoProperties)
