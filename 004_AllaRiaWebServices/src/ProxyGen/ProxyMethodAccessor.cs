@@ -425,11 +425,11 @@ namespace AllaRia.WebServices.ProxyGen
                 // exists.
                 if( allowLocking )
                 {
-                    return new ProxyMethodExecResult( e, result, GetLastSoapRequest(), GetLastSoapResponse());
+                    return new ProxyMethodExecResult( e, result, GetLastSoapRequest(_serviceInstance), GetLastSoapResponse(_serviceInstance));
                 }
                 else
                 {
-                    return new ProxyMethodExecResult( e, GetNoLockResult( result ), GetLastSoapRequest(), GetLastSoapResponse());
+                    return new ProxyMethodExecResult( e, GetNoLockResult( result ), GetLastSoapRequest(_serviceInstance), GetLastSoapResponse(_serviceInstance));
                 }
             }
         }
