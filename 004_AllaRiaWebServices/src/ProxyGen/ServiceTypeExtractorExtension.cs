@@ -49,21 +49,22 @@ namespace AllaRia.WebServices.ProxyGen
 									// CodeMemberMethod.
 									if (mmeth.GetType() == typeof(CodeConstructor))
 									{
-										// Every statement in this constructor must be an
-										// assignment; any other statement kind throws an
-										// InvalidCastException here.
-										foreach (CodeAssignStatement stat in mmeth.Statements)
+										// Statements in this constructor that are not
+										// assignments are skipped.
+										foreach (CodeStatement codeStat in mmeth.Statements)
 										{
+											CodeAssignStatement stat = codeStat as CodeAssignStatement;
+											if (stat == null)
+												continue;
 											if (stat.Left.GetType() == typeof(CodePropertyReferenceExpression))
 											{
 												// SERVICE REFERENCE FOUND.
 												CodePropertyReferenceExpression propref = (CodePropertyReferenceExpression)stat.Left;
-												// The right side is cast before the name is checked,
-												// so any property assignment from a non-literal
-												// throws.
-												CodePrimitiveExpression primexp = (CodePrimitiveExpression)stat.Right;
+												// The right side is cast only after the name is
+												// checked, so only the Url assignment is read.
 												if (propref.PropertyName.ToUpper() == "URL")
 												{
+													CodePrimitiveExpression primexp = (CodePrimitiveExpression)stat.Right;
 													serviceUrl = primexp.Value.ToString();
 													break;
 												}
