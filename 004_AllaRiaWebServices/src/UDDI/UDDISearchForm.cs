@@ -574,6 +574,13 @@ namespace AllaRia.WebServices.UDDI
         private void worker_InvalidMatchFound(object sender,
             UDDISearchWorkerWorker.MatchFoundEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                UDDISearchWorkerWorker.MatchFoundEventHandler mfeh =
+                    new UDDISearchWorkerWorker.MatchFoundEventHandler(worker_InvalidMatchFound);
+                this.Invoke(mfeh, sender, e);
+                return;
+            }
             IncrementSearchCount();
         }
 
