@@ -764,7 +764,9 @@ namespace AllaRia.WebServices.UI
                 else if (isXML)
                     {
                     // This replaces Results with the parsed DataSet, or shows the parse error.
-                    DisplayXMLFormattedValue(txt);
+                    // A leading content-type line is not part of the XML, so only the text after it, without
+                    // the blank lines that may separate it, is parsed.
+                    DisplayXMLFormattedValue(firstLine.Trim().StartsWith("<") ? txt : sr.ReadToEnd().TrimStart());
                     }
                 else
                     {
@@ -940,7 +942,11 @@ namespace AllaRia.WebServices.UI
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
             {
-            Clipboard.SetDataObject(dgvResults.GetClipboardContent());
+            DataObject content = dgvResults.GetClipboardContent();
+            if (content != null)
+                {
+                Clipboard.SetDataObject(content);
+                }
             }
 
         private void tsReExec_Click(object sender, EventArgs e)
