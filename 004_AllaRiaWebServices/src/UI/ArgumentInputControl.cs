@@ -55,6 +55,9 @@ namespace AllaRia.WebServices.UI
             get { return _action; }
             set
             {
+                // Arguments entered for the same method are kept; another method starts afresh.
+                if ((_action == null) || (value == null) || (_action.MethodDefinition != value.MethodDefinition))
+                    _arguments = null;
                 _action = value;
                 ToScreen();
             }
@@ -117,6 +120,7 @@ namespace AllaRia.WebServices.UI
                     for (int i = 0; i < _arguments.Length; i++)
                     {
                         if ((Action.Args != null) && (i < Action.Args.Length) 
+                            && (Action.Args[i] != null)
                             && (Action.MethodDefinition.Parameters[i].ParameterType == Action.Args[i].GetType()))
                         {
                             _arguments[i] = Action.Args[i];
@@ -133,6 +137,8 @@ namespace AllaRia.WebServices.UI
         }
 
         private object[] _arguments;
+
+        private List<Type> _defaultsInProgress = new List<Type>();
 
         /// <summary>
         /// Gets the default value for an object, based off
@@ -171,8 +177,11 @@ namespace AllaRia.WebServices.UI
 
             if (retVal != null)
             {
-                if (recursive && (t.FullName.IndexOf("System.") < 0))
+                if (recursive && (t.FullName.IndexOf("System.") < 0) && !_defaultsInProgress.Contains(t))
                 {
+                    _defaultsInProgress.Add(t);
+                    try
+                    {
                     PropertyInfo[] pis = retVal.GetType().GetProperties();
                     foreach (PropertyInfo pi in pis)
                     {
@@ -189,6 +198,11 @@ namespace AllaRia.WebServices.UI
                                 ; //don't worry about if if it fails, just continue with the loop
                             }
                         }
+                    }
+                    }
+                    finally
+                    {
+                        _defaultsInProgress.Remove(t);
                     }
                 }
             }
@@ -530,7 +544,7 @@ namespace AllaRia.WebServices.UI
 
                 for (int i = 0; i < args.Length; i++)
                 {
-                    bool match = args[i].GetType().FullName + "&" == def.Parameters[i].ParameterType.FullName;
+                    bool match = (args[i] == null) || (args[i].GetType().FullName + "&" == def.Parameters[i].ParameterType.FullName);
                     if (!match && (args[i].GetType() != def.Parameters[i].ParameterType))
                     {
                         string err = "Imported parameters values do not match current parameters types";
