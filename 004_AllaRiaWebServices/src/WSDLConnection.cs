@@ -122,9 +122,11 @@ namespace AllaRia.WebServices {
                 caller.Shim.ProxyDescriptor = _proxyDescriptor;
 
                 ret = true;
+                _serviceFailedToCreate = false;
             } catch (Exception ex) {
                 LogService.Instance.Write(ex);
                 ret = false;
+                _serviceFailedToCreate = true;
 
                 //Clear proxy information since it's probably invalid anyway
 				_proxyDescriptor = null;
