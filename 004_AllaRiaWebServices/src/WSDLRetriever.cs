@@ -20,7 +20,7 @@ namespace AllaRia.WebServices
             // returned as it is.
             if(source.ToUpper().StartsWith("<?XML VERSION")) return source;
 
-            if (source.ToUpper().StartsWith("HTTP://"))
+            if (source.ToUpper().StartsWith("HTTP://") || source.ToUpper().StartsWith("HTTPS://"))
             {
                 return Get(new Uri(source), cred, proxyServer, ignoreSSLErrors);
             }
@@ -91,11 +91,11 @@ namespace AllaRia.WebServices
                 FileStream fs = new FileStream(fileFullPathName, FileMode.Open, FileAccess.Read);
                 StreamReader rd = new StreamReader(fs);
                 // The buffer is sized by the file's byte length, so with multi-byte characters
-                // fewer chars are read and the rest of the buffer stays as '\0' in the result.
+                // fewer chars may be read; only the chars actually read are returned.
                 char[] chars = new char[fs.Length];
-                rd.ReadBlock(chars, 0, (int)fs.Length);
+                int count = rd.ReadBlock(chars, 0, (int)fs.Length);
                 rd.Close();
-                return new string(chars);
+                return new string(chars, 0, count);
             }
             else throw new Exception("This is not a WSDL file");
         }
