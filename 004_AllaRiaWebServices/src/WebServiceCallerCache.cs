@@ -121,8 +121,8 @@ namespace AllaRia.WebServices {
 				// Keys are copied first because Unload writes into Cache, which would invalidate a
 				// live enumeration of the dictionary.
 				foreach (string key in new List<string>(Cache.Keys)) {
-					// Once one Unload returns false, && skips Unload for every remaining key.
-					ret = ret && Unload(key);
+					// Unload runs for every key; the result is false if any Unload returned false.
+					ret = Unload(key) && ret;
 				}
 				return ret;
 			}
