@@ -205,6 +205,8 @@ namespace DALNORA
 			// as text rather than rendered.
 			sb.Append(string.Format("<tr><td class=\"lbl\">Exception:</td><td>{0}</td></tr>\r\n", System.Net.WebUtility.HtmlEncode(ex.GetType().FullName)));
 			sb.Append(string.Format("<tr><td class=\"lbl\">Message:</td><td>{0}</td></tr>\r\n", System.Net.WebUtility.HtmlEncode(ex.Message)));
+			if (!SuppressStackTrace)
+				sb.Append(string.Format("<tr><td class=\"lbl\">Stack Trace:</td><td><pre>{0}</pre></td></tr>\r\n", System.Net.WebUtility.HtmlEncode(ex.StackTrace)));
 			return sb.ToString();
 		}
 		#endregion
