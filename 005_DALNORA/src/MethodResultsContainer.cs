@@ -57,7 +57,7 @@ namespace DALNORA
 
 			// The views are tested in the same order that GetActiveControl uses, so the checked
 			// button matches the control that printing and saving act on.
-			if (FormattedResults.Visible)
+			if (FormattedResults != null && FormattedResults.Visible)
 			{
 				SetCheck(tsbResult);
 				return;
