@@ -422,11 +422,13 @@ namespace DALNORA
             AppSettings.ApplyToWindow(MainWindow);
 
             // Falls back to the first connection when the default index is out of range. If the
-            // list is null or empty, the previous index is left unchanged.
+            // list is null or empty, no connection is selected.
             if (AppSettings.DefaultConnectionIndex >= 0 && AppSettings.Connections != null && AppSettings.Connections.Count > AppSettings.DefaultConnectionIndex)
                 SelectedConnectionIndex = AppSettings.DefaultConnectionIndex;
             else if (AppSettings.Connections != null && AppSettings.Connections.Count > 0)
                 SelectedConnectionIndex = 0;
+            else
+                SelectedConnectionIndex = -1;
 
             IWSConnection conn = SelectedConnection;
             
