@@ -109,9 +109,8 @@ namespace DALNORA
 
         void MDIParent_DockTabClosing(object sender, DockTabClosingEventArgs e)
         {
-            // Removes the selected tab, on the assumption that the tab being closed is the
-            // selected one.
-            BaseItem page = MDIParent.Items[MDIParent.SelectedDockTab];
+            // Removes the bookkeeping of the tab being closed.
+            BaseItem page = e.DockContainerItem;
             DoRemoveControlPage(page, false);
         }
 
