@@ -44,6 +44,21 @@ namespace DALNORA.Tests
 			}
 		}
 
+		// Removing the selected item of a list takes that slot, not an earlier equal value.
+		[Fact]
+		public void CollectionEditorRemovesSelectedOfEqualItems()
+		{
+			List<int> numbers = new List<int> { 5, 3, 5 };
+			using (CustomCollectionEditor editor = (CustomCollectionEditor)CollectionEditorProvider.Instance.Create())
+			{
+				editor.CollectionType = typeof(List<int>);
+				editor.Collection = numbers;
+				editor.ItemList.SelectedIndex = 2;
+				editor.ItemList.RemoveSelectedItem(true);
+				Assert.Equal(new[] { 5, 3 }, numbers);
+			}
+		}
+
 		// An argument bag as the web-service argument grid builds it: editor and converter by name.
 		[Fact]
 		public void PropertyBagHonoursEditorAndConverterNames()
