@@ -252,5 +252,14 @@ namespace DALNORA.Tests
 				Assert.True(list[1].Data[1].RenderedPoint.Y - list[1].Data[0].RenderedPoint.Y > 50);
 			}
 		}
+
+		// Y-axis labels read a screen row back as data, also below zero.
+		[Fact]
+		public void AxisTransformReadsNegativeValueBack()
+		{
+			SparkLineRenderer.GraphDataBounds bounds = new SparkLineRenderer.GraphDataBounds(20, -10, 10, 0, 0, 0, false);
+			XYTransform transform = new XYTransform(new RectangleF(0, 0, 100, 100), bounds, 5, 1, 3);
+			Assert.Equal(-5, transform.GetDataValueY(transform.GetScreenValueY(-5)), 6);
+		}
 	}
 }
