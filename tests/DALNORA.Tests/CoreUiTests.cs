@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AllaRia.Core;
 using AllaRia.Core.Controls;
@@ -260,6 +261,26 @@ namespace DALNORA.Tests
 			SparkLineRenderer.GraphDataBounds bounds = new SparkLineRenderer.GraphDataBounds(20, -10, 10, 0, 0, 0, false);
 			XYTransform transform = new XYTransform(new RectangleF(0, 0, 100, 100), bounds, 5, 1, 3);
 			Assert.Equal(-5, transform.GetDataValueY(transform.GetScreenValueY(-5)), 6);
+		}
+
+		// Axes of a plot squeezed to no width still finish drawing.
+		[Fact]
+		public async Task AxesDrawOnZeroWidthPlot()
+		{
+			SparkLineSeries series = new SparkLineSeries();
+			series.Data.AddRange(new double[] { 1, 3 });
+			series.CalcStats();
+			SparkLineRenderer.GraphDataBounds bounds = new SparkLineRenderer.GraphDataBounds(2, 1, 3, 1, 0, 1, false);
+			GraphXYAxes axes = new GraphXYAxes();
+			RectangleF rect = new RectangleF(0, 0, axes.YAxis.TickSize, 40);
+			XYTransform transform = new XYTransform(rect, bounds, 20, 0, 2);
+			Bitmap bmp = new Bitmap(50, 50);
+			Graphics g = Graphics.FromImage(bmp);
+			Task draw = Task.Run(() => axes.DrawTicks(g, series, rect, 0, 20, bounds, transform));
+			// Disposed only once drawing has ended, since a drawing still running would use them.
+			Assert.Same(draw, await Task.WhenAny(draw, Task.Delay(10000)));
+			g.Dispose();
+			bmp.Dispose();
 		}
 	}
 }
