@@ -171,6 +171,21 @@ namespace DALNORA.Tests
 			BasicObjectFile.Save(other, "not a dataset");
 			Assert.Null(DataSetEditorControl.LoadDataSetFromFile(other));
 			Assert.Single(_messages.Shown);
+
+			// A file that fails to load leaves the edited DataSet in the editor.
+			using (DataSetEditorControl editor = new DataSetEditorControl())
+			{
+				editor.DataSet = ds;
+				Assert.False(editor.LoadFromFile(other));
+				Assert.Same(ds, editor.DataSet);
+			}
+
+			// A binary file written by the older serializer still opens.
+			string old = Path.Combine(_dir, "orders.obp");
+			Utils.XML.SaveToFile(old, ds);
+			DataSet oldBack = DataSetEditorControl.LoadDataSetFromFile(old);
+			Assert.NotNull(oldBack);
+			Assert.Equal("ink", oldBack.Tables["Order"].Rows[1]["Item"]);
 		}
 
 		// Failing queries show the error and give no table.
