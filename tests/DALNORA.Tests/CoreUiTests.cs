@@ -187,11 +187,23 @@ namespace DALNORA.Tests
 				Assert.True(series.Options.LineStyle.BackColor == Color.Empty);
 				Assert.Equal(Color.Gray, (Color)back.ThumbBorder.Color);
 				Assert.Equal(6, back.ThumbBorder.Roundness.UpperLeft);
+
+				// A viewer subclass from another assembly opens as that subclass.
+				OwnGraphViewer own = new OwnGraphViewer(false);
+				own.AddSeries("load", "ld", "cpu load", new double[] { 2, 4 }, Color.Red);
+				typeof(GraphViewer).GetMethod("SaveContents", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(own, new object[] { file });
+				Assert.IsType<OwnGraphViewer>(GraphViewer.LoadFile(file));
 			}
 			finally
 			{
 				File.Delete(file);
 			}
+		}
+
+		public class OwnGraphViewer : GraphViewer
+		{
+			public OwnGraphViewer(bool existsOnDisk) : base(existsOnDisk) { }
 		}
 
 		[Fact]
