@@ -28,7 +28,7 @@ namespace AllaRia.Core
 
 			public static object LoadFromFle( string fileName )
 			{
-				using ( Stream stream = new FileStream( fileName, FileMode.Open  ) )
+				using ( Stream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
 				{
 					IFormatter formatter = new BinaryFormatter();
 					// Deserialize the state directly from the stream.
