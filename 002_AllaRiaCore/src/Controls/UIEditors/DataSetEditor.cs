@@ -84,7 +84,10 @@ namespace AllaRia.Core.Controls.UIEditors {
             if (_opendlg.ShowDialog(this) != DialogResult.OK) {
                 return;
             }
-            Value = DataSetEditorControl.LoadDataSetFromFile(_opendlg.FileName);
+            DataSet ds = DataSetEditorControl.LoadDataSetFromFile(_opendlg.FileName);
+            if (ds != null) {
+                Value = ds;
+            }
         }
 
         private void tsbNull_Click(object sender, EventArgs e) {
