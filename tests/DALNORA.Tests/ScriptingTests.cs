@@ -118,6 +118,30 @@ namespace DALNORA.Tests
 			Assert.False(loaded.IsDirty());
 		}
 
+		// Library folders mapped to keys may nest; a saved script loads with its library paths as
+		// they were.
+		[Fact]
+		public void ReferencesUnderNestedKeyFoldersSaveAndLoadUnchanged()
+		{
+			Dictionary<string, string> oldKeys = Script.NormalizationKeys;
+			Script.NormalizationKeys = new Dictionary<string, string> { { "$APP$", "/opt/app" }, { "$LIB$", "/opt/app/lib" } };
+			try
+			{
+				string file = Path.Combine(_dir, "refs." + ScriptEditor.DEFAULT_SCRIPT_EXTENSION);
+				Script script = ScriptFactory.Instance.Create();
+				script.References.Assemblies.Add(new ReferencedAssemblyInfo("/opt/app/lib/Tools.dll"));
+				script.Save(file, true);
+
+				Script loaded = Script.Load(file, true, script.GetType());
+				Assert.Equal("/opt/app/lib/Tools.dll", loaded.References.Assemblies.Last().Path);
+				Assert.Equal("/opt/app/lib/Tools.dll", script.References.Assemblies.Last().Path);
+			}
+			finally
+			{
+				Script.NormalizationKeys = oldKeys;
+			}
+		}
+
 		// Find selects the next match; Replace All changes whole words only, as one undo step
 		// that returns the editor to its saved state.
 		[Fact]
