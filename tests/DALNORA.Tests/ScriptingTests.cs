@@ -142,6 +142,27 @@ namespace DALNORA.Tests
 			}
 		}
 
+		private class WindowHost
+		{
+			public Control Window { get { return null; } }
+		}
+
+		// A wrapper type with a UI control, whose properties lead back to controls, gets its word
+		// list.
+		[Fact]
+		public void AutoCompleteWordsAreBuiltForAWrapperWithAControl()
+		{
+			ScriptACWorker worker = new ScriptACWorker();
+			ScriptACWorkerResult result = null;
+			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+			worker.RunWorkerCompleted += (s, e) => { result = (ScriptACWorkerResult)e.Result; done.Set(); };
+			worker.RunWorkerAsync(new ScriptACWorkerParams(typeof(WindowHost), ScriptLanguage.CSharp));
+
+			Assert.True(done.WaitOne(30000));
+			Assert.True(result.Success);
+			Assert.True(result.WordSource[0]["THIS"].SubItems["WINDOW"].SubItems.ContainsKey("PARENT"));
+		}
+
 		// Find selects the next match; Replace All changes whole words only, as one undo step
 		// that returns the editor to its saved state.
 		[Fact]
