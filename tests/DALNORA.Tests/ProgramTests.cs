@@ -111,6 +111,21 @@ namespace DALNORA.Tests
 			}
 		}
 
+		// Settings without services, applied after a service was selected, leave none selected.
+		[Fact]
+		public void SettingsWithoutServicesAppliedAfterASelectionSelectNone()
+		{
+			using (MainForm form = CreateMainWindow(null))
+			{
+				Program.AppSettings.Connections.Add(NewConnection("Calc", "http://127.0.0.1:1/calc.asmx?wsdl", "http://127.0.0.1:1/calc.asmx"));
+				Program.SelectedConnectionIndex = 0;
+
+				Program.AppSettings = new AppSettings();
+
+				Assert.Null(Program.SelectedConnection);
+			}
+		}
+
 		[Fact]
 		public void SettingsWithConnectionsAndLayoutAreSavedAndReadBack()
 		{
