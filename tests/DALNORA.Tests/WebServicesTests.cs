@@ -247,6 +247,27 @@ namespace DALNORA.Tests
 			Assert.Contains("does not match", ex.Message);
 		}
 
+		public class TreeNode
+		{
+			public string Name { get; set; }
+			public TreeNode Parent { get; set; }
+		}
+
+		public static void Visit(TreeNode node) { }
+
+		// The argument form fills a parameter whose type refers to itself with a default value.
+		[Fact]
+		public void ArgumentsForSelfReferencingTypeGetADefault()
+		{
+			using (ArgumentInputControl input = new ArgumentInputControl())
+			{
+				input.Action = new WebMethodToExecute(null, new WebMethodDefintion(typeof(WebServicesTests).GetMethod("Visit")), null);
+
+				TreeNode node = Assert.IsType<TreeNode>(Assert.Single(input.Arguments));
+				Assert.Equal("", node.Name);
+			}
+		}
+
 		private List<UDDIMatchingService> SearchRegistry(UDDISearchParams parms)
 		{
 			string registry = Path.Combine(_svc.TempDir, "registry.xml");
