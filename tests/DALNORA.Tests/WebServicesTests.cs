@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Web.Services.Protocols;
 using AllaRia.Core;
@@ -265,6 +266,19 @@ namespace DALNORA.Tests
 
 				TreeNode node = Assert.IsType<TreeNode>(Assert.Single(input.Arguments));
 				Assert.Equal("", node.Name);
+			}
+		}
+
+		// A file result led by a content-type line naming XML shows its XML body as data.
+		[Fact]
+		public void FileResultWithXmlContentTypeLineShowsTheData()
+		{
+			using (ActionResultViewer viewer = new ActionResultViewer())
+			{
+				viewer.Results = Encoding.UTF8.GetBytes("Content-Type: text/xml\r\n\r\n<?xml version=\"1.0\"?>\r\n<Points><Point><X>1</X><Y>2</Y></Point></Points>");
+
+				DataSet ds = Assert.IsType<DataSet>(viewer.Results);
+				Assert.Equal("2", ds.Tables["Point"].Rows[0]["Y"]);
 			}
 		}
 
