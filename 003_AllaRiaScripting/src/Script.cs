@@ -321,7 +321,7 @@ namespace AllaRia.Scripting
             {
                 try
                 {
-                    using (FileStream fs = new FileStream(filename, FileMode.Open))
+                    using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
                     {
                         XmlTextReader reader = new XmlTextReader(fs);
                         // Clearing the resolver stops the reader from fetching external DTDs or
