@@ -26,7 +26,7 @@ namespace AllaRia.Core
 				}
 			}
 
-			public static object LoadFromFle( string fileName )
+			public static object LoadFromFile( string fileName )
 			{
 				using ( Stream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
 				{

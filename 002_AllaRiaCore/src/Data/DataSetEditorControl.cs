@@ -697,7 +697,7 @@ namespace AllaRia.Core.Data
                 try
                 {
                     // Old way SECOND, because they will quietly upgrade to new type
-                    if (!oldWey) { contents = AllaRia.Core.Utils.XML.LoadFromFle(filename); oldWey = true; }
+                    if (!oldWey) { contents = AllaRia.Core.Utils.XML.LoadFromFile(filename); oldWey = true; }
 
                     // Only load it up if it's a dataset
                     if (contents is DataSet)
