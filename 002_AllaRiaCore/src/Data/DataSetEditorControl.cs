@@ -685,19 +685,19 @@ namespace AllaRia.Core.Data
             else
             {
                 object contents = null;
-                bool oldWey = false;
+                bool loaded = false;
                 try
                 {
                     // New way FIRST
                     contents = BasicObjectFile.Load(filename);
-                    oldWey = true;
+                    loaded = true;
                 }
-                catch (Exception) { oldWey = false; }
+                catch (Exception) { loaded = false; }
 
                 try
                 {
                     // Old way SECOND, because they will quietly upgrade to new type
-                    if (!oldWey) { contents = AllaRia.Core.Utils.XML.LoadFromFile(filename); oldWey = true; }
+                    if (!loaded) { contents = AllaRia.Core.Utils.XML.LoadFromFile(filename); loaded = true; }
 
                     // Only load it up if it's a dataset
                     if (contents is DataSet)
@@ -709,7 +709,7 @@ namespace AllaRia.Core.Data
                         MessageBoxProvider.Instance.Show(
                             "The file did not contain DataSet data and could not be loaded.",
                             "Invalid Content");
-                        oldWey = false;
+                        loaded = false;
                     }
                 }
 
@@ -717,11 +717,11 @@ namespace AllaRia.Core.Data
                 {
                     AppServices.LogService.Instance.Write(eLoad);
                     MessageBoxProvider.Instance.Show(eLoad.Message);
-                    oldWey = false;
+                    loaded = false;
                 }
                 
                 // Discard the result when loading failed
-                if (!oldWey) ds = null;
+                if (!loaded) ds = null;
 
             }
 
