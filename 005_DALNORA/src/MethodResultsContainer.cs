@@ -208,14 +208,14 @@ namespace DALNORA
 		/// <summary>
 		/// Set the check state of the tool strip buttons.
 		/// </summary>
-		/// <param name="btnToChck"></param>
-		public void SetCheck(ToolStripButton btnToChck)
+		/// <param name="btnToCheck"></param>
+		public void SetCheck(ToolStripButton btnToCheck)
 		{
 			// Checks one button and unchecks the rest, so at most one button is checked at a time.
-			tsbResult.Checked = btnToChck == tsbResult;
-			tsbResponse.Checked = btnToChck == tsbResponse;
-			tsbRequest.Checked = btnToChck == tsbRequest;
-			tsbStats.Checked = btnToChck == tsbStats;
+			tsbResult.Checked = btnToCheck == tsbResult;
+			tsbResponse.Checked = btnToCheck == tsbResponse;
+			tsbRequest.Checked = btnToCheck == tsbRequest;
+			tsbStats.Checked = btnToCheck == tsbStats;
 		}
 		#endregion
 
