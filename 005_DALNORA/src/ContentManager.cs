@@ -254,9 +254,9 @@ namespace DALNORA {
             outer.Width = "1px";
             outer.TopBand.Content = string.Format("<div class=\"title\">{0}</div>", ex.GetType().FullName);
             outer.TopBand.BackgroundColor = "#D75B71";
-            HtmlBubbleContentBand outerConent = new HtmlBubbleContentBand(ctxRed);
-            outerConent.Content = string.Format("<div class=\"content\" style=\"padding-bottom:5px;\">{0}</div>", ex.Message);
-            outer.ContentBands.Add(outerConent);
+            HtmlBubbleContentBand outerContent = new HtmlBubbleContentBand(ctxRed);
+            outerContent.Content = string.Format("<div class=\"content\" style=\"padding-bottom:5px;\">{0}</div>", ex.Message);
+            outer.ContentBands.Add(outerContent);
 
             HtmlRenderContext ctxChildBlue = new HtmlRenderContext();
             ctxChildBlue.ImageBaseLoc = GetBubbleDir("BlueChild");
