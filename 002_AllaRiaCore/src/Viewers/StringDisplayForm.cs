@@ -224,8 +224,8 @@ namespace AllaRia.Core.Viewers
 				{
 					// A non-null result means the shared dialog was just confirmed, so its
 					// FileName is the loaded file. For example, "Data.XML" becomes "xml".
-					string extenstion = System.IO.Path.GetExtension(_openDlg.FileName).Replace(".", "").ToLower().Trim();
-					SelectLanguage(extenstion);
+					string extension = System.IO.Path.GetExtension(_openDlg.FileName).Replace(".", "").ToLower().Trim();
+					SelectLanguage(extension);
 				}
 				this.UpdateControls();
 			}
