@@ -167,7 +167,7 @@ namespace AllaRia.Core.Controls.Collection
                 // Assigning a collection normally takes a new save point; callers that set
                 // _holdAutoSave keep the earlier one.
                 if (!_holdAutoSave) SetSavePoint();
-                ProccessCollection(value);
+                ProcessCollection(value);
                 RefreshValues();
             }
 		}
@@ -816,7 +816,7 @@ namespace AllaRia.Core.Controls.Collection
 
 		#region Browsing
 
-		private void ProccessCollection(System.Collections.IList collection)
+		private void ProcessCollection(System.Collections.IList collection)
 		{
 			RefreshAvailableTypes(collection);
 		}
