@@ -25,7 +25,7 @@ namespace DALNORA.AppUpdates
         private bool _downloadingNewInstall;
         private string _productId;
         private ProductUpdateDescriptorList _availUpdates;
-        private string _autoRestartLaucnherExe;
+        private string _autoRestartLauncherExe;
 
         #region Public Properties
         public bool WizardSuccess
@@ -104,8 +104,8 @@ namespace DALNORA.AppUpdates
 
         public string AutoRestartLauncherExe
         {
-            get { return _autoRestartLaucnherExe; }
-            set { _autoRestartLaucnherExe = value; }
+            get { return _autoRestartLauncherExe; }
+            set { _autoRestartLauncherExe = value; }
         }
 
         private bool CanAutoRestart
