@@ -103,14 +103,14 @@ namespace DALNORA
 		}
 		#endregion
 
-		private bool _useInternalStyleing = true;
+		private bool _useInternalStyling = true;
 		/// <summary>
 		/// Specifies whether to use the internally provided styling.
 		/// </summary>
 		public bool UseInternalStyling
 		{
-			get { return _useInternalStyleing; }
-			set { _useInternalStyleing = value; }
+			get { return _useInternalStyling; }
+			set { _useInternalStyling = value; }
 		}
 
 		/// <summary>
