@@ -81,7 +81,7 @@ namespace DALNORA.Tests
 			// the request was built and sent: only the connection failed
 			Assert.False(result.Success);
 			Assert.IsAssignableFrom<WebException>(result.Error);
-			Assert.Null(result.Reponse);
+			Assert.Null(result.Response);
 			Assert.False(act.IsActivated);
 			Assert.False(File.Exists(act.ActivationFilename));
 		}

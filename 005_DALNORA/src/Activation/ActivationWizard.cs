@@ -189,7 +189,7 @@ namespace DALNORA.Activation
         #region Finish page
         private void wizCompletePage_BeforePageDisplayed(object sender, WizardCancelPageChangeEventArgs e)
         {
-            string serverMessage = (_result != null && _result.Reponse != null) ? _result.Reponse.Message : null;
+            string serverMessage = (_result != null && _result.Response != null) ? _result.Response.Message : null;
             if (ActivationSuccess)
             {
                 wizCompletePage.PageTitle = "Activation Successful!";

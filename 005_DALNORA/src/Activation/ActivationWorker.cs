@@ -21,7 +21,7 @@ namespace DALNORA.Activation
 	public class ActivationWorkerResult
 	{
 		public bool Success;
-		public ActivationResponseMessage Reponse;
+		public ActivationResponseMessage Response;
 		public Exception Error;
 		
 		public ActivationWorkerResult()
@@ -34,7 +34,7 @@ namespace DALNORA.Activation
 		/// <summary>
 		/// e.Result is always set in finally, so the completion side always receives an
 		/// ActivationWorkerResult. On an exception Success stays false and Error holds the
-		/// exception. Reponse may be set even when Success is false.
+		/// exception. Response may be set even when Success is false.
 		/// </summary>
 		public override void OnDoWork(object sender, DoWorkEventArgs e)
 		{
@@ -42,8 +42,8 @@ namespace DALNORA.Activation
 			
 			try
 			{
-				ret.Reponse = this.ExecParams.Activator.OnMakeActivationRequest(this.ExecParams.Request, true);
-				ret.Success = this.ExecParams.Activator.OnHandleActivationResponse(ret.Reponse, true);
+				ret.Response = this.ExecParams.Activator.OnMakeActivationRequest(this.ExecParams.Request, true);
+				ret.Success = this.ExecParams.Activator.OnHandleActivationResponse(ret.Response, true);
 			}
 			catch (Exception err)
 			{
