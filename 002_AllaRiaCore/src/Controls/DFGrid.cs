@@ -182,7 +182,7 @@ namespace AllaRia.Core.Controls
             // Key columns are hidden before the name rules run, so AlwaysShowColumns can bring
             // back a PK or FK column that was hidden here.
             if (AutoHideForeignKeys)
-                HideForeignKeyColums();
+                HideForeignKeyColumns();
 
 
             // perform column size/display actions
@@ -243,7 +243,7 @@ namespace AllaRia.Core.Controls
         /// columns with PK and FK prefix.
         /// By default, this method will hide any Columns that have a PK or FK prefix.
         /// </summary>
-        public void HideForeignKeyColums()
+        public void HideForeignKeyColumns()
         {
             string colNameUpper;
             foreach (DataGridViewColumn col in Columns)
