@@ -99,7 +99,7 @@ namespace AllaRia.Core.Controls
 		protected	Size						m_szPanel = new Size(12, 12);
 		protected	int							m_nSpacing = 2;
 		protected	int							m_nBorder = 5;
-		protected	int							m_nNumColums = 4;
+		protected	int							m_nNumColumns = 4;
 		protected	Behaviours					m_eBehaviour;
 		private		ToolTip						m_ToolTip = new ToolTip();
 
@@ -170,10 +170,10 @@ namespace AllaRia.Core.Controls
 		{
 			set 
 			{
-				m_nNumColums = value;
+				m_nNumColumns = value;
 				RecalcPanelPositions();
 			}
-			get {return m_nNumColums;}
+			get {return m_nNumColumns;}
 		}
 
 		public		int NumberOfRows
@@ -227,7 +227,7 @@ namespace AllaRia.Core.Controls
 		{
 			InitializeComponent();
 			ImageList = p_ilImages;
-			m_nNumColums = nNumColumns;
+			m_nNumColumns = nNumColumns;
 			PanelSize = szPanels;
 			BuildImages();
 			FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -325,7 +325,7 @@ namespace AllaRia.Core.Controls
 				// from 0, not from Border, so with a non-zero Border the last column is never
 				// filled unless Border is below one step. Example: Border 5, 4 columns, step 14: x
 				// runs 5, 19, 33, 47; 47 >= 42 wraps, giving 4 per row.
-				if (nx < (m_nNumColums - 1) * (nWidth + nSpacing))
+				if (nx < (m_nNumColumns - 1) * (nWidth + nSpacing))
 					nx += nWidth + nSpacing;
 				else
 				{
@@ -366,7 +366,7 @@ namespace AllaRia.Core.Controls
 
 					// Uses the same wrap rule as BuildImages so the layout after a column change
 					// matches the first layout.
-					if (nx < (m_nNumColums - 1) * (nWidth + nSpacing))
+					if (nx < (m_nNumColumns - 1) * (nWidth + nSpacing))
 						nx += nWidth + nSpacing;
 					else
 					{
