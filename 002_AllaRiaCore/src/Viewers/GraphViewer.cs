@@ -287,7 +287,7 @@ namespace AllaRia.Core.Viewers {
     /// <param name="description">Description of the graph (for legend)</param>
     /// <param name="values">Array of values to graph</param>
     public int AddSeries(string name, string shortName, string description, Array values) {
-      return AddSeries(name, shortName, description, values, SparkLineRenderOptions.DefaulLineColor);
+      return AddSeries(name, shortName, description, values, SparkLineRenderOptions.DefaultLineColor);
     }
 
     /// <summary>

@@ -471,7 +471,7 @@ namespace AllaRia.Core.Controls.Graph
         /// </summary>
         public int AddSeries(string name, string shortName, string description, Array values)
         {
-            return AddSeries(name, shortName, description, values, SparkLineRenderOptions.DefaulLineColor);
+            return AddSeries(name, shortName, description, values, SparkLineRenderOptions.DefaultLineColor);
         }
         public int AddSeries(string name, string shortName, string description,  Array values, Color color) 
         {

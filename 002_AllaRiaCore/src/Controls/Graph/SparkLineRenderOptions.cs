@@ -22,7 +22,7 @@ namespace AllaRia.Core.Controls.Graph
         /// <summary>
         /// Default line color for lines in a graph
         /// </summary>
-        public static SerializableColor DefaulLineColor = Color.FromArgb(0, 119, 204); 
+        public static SerializableColor DefaultLineColor = Color.FromArgb(0, 119, 204); 
 
         public static SerializableColor DefaulBarOutlineLineColor = Color.Black; 
                
@@ -155,7 +155,7 @@ namespace AllaRia.Core.Controls.Graph
             }
         }
 
-        LineStyle _lineStyle = new LineStyle(DefaulLineColor);
+        LineStyle _lineStyle = new LineStyle(DefaultLineColor);
         [Category("Colors"),
         Description("Style of lines to draw"),
         DeepCopy]
