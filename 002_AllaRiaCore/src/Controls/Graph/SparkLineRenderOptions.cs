@@ -24,7 +24,7 @@ namespace AllaRia.Core.Controls.Graph
         /// </summary>
         public static SerializableColor DefaultLineColor = Color.FromArgb(0, 119, 204); 
 
-        public static SerializableColor DefaulBarOutlineLineColor = Color.Black; 
+        public static SerializableColor DefaultBarOutlineLineColor = Color.Black; 
                
         /// <summary>
         /// Default area under graph shade color
@@ -169,7 +169,7 @@ namespace AllaRia.Core.Controls.Graph
             }
         }
 
-        LineStyle _barOutlineStyle = new LineStyle(DefaulBarOutlineLineColor, 1);
+        LineStyle _barOutlineStyle = new LineStyle(DefaultBarOutlineLineColor, 1);
         [Category("Colors"),
         Description("Style of line used to outline bars on bar charts"),
         DeepCopy]
