@@ -34,7 +34,7 @@ namespace AllaRia.Core.Controls.Graph
         /// <summary>
         /// Default line width
         /// </summary>
-        public static float DefaulLineWidth = 3f;
+        public static float DefaultLineWidth = 3f;
 
         /// <summary>
         /// Default Standard Dev color
