@@ -49,7 +49,7 @@ namespace DALNORA
         /// <summary>
         /// If true then all file tabs are assigned a file name.  If it already exists in the tab collection a unique name is generated.
         /// </summary>
-        public bool AssignUniqueTiles
+        public bool AssignUniqueTitles
         {
             get { return _assingUniqueTitles; }
             set { _assingUniqueTitles = value; }
@@ -133,7 +133,7 @@ namespace DALNORA
             string shortTitle = ShortenTitle(title, "File");
 
             // Assign name.
-            if (AssignUniqueTiles)
+            if (AssignUniqueTitles)
             {
                 // Title is the full path.
                 // The last element of the path is just the 

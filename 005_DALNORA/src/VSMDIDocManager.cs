@@ -26,7 +26,7 @@ namespace DALNORA
         #endregion
 
         #region Properties
-        public bool AssignUniqueTiles
+        public bool AssignUniqueTitles
         {
             get { return _assingUniqueTitles; }
             set { _assingUniqueTitles = value; }
@@ -57,7 +57,7 @@ namespace DALNORA
 
             string docTitle = title;
 
-            if (AssignUniqueTiles)
+            if (AssignUniqueTitles)
                 docTitle = GetUniqueName(title);
 
             // Checked before any tab is added: handlers are hooked only on the first add, when the

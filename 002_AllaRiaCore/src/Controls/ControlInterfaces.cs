@@ -8,7 +8,7 @@ namespace AllaRia.Core.Controls
 	/// </summary>
 	public interface IControlManager
 	{
-		bool AssignUniqueTiles { get; set; }
+		bool AssignUniqueTitles { get; set; }
 		List<Control> ManagedControls { get; }
 		bool AddControl(string title, Control ctrl, string key);
 		string GetUniqueName(string title);

@@ -39,7 +39,7 @@ namespace AllaRia.Core.Controls
 
         #region IControlManager Members
 
-        public bool AssignUniqueTiles
+        public bool AssignUniqueTitles
         {
             get { return _assingUniqueTitles; }
             set { _assingUniqueTitles = value; }
@@ -77,7 +77,7 @@ namespace AllaRia.Core.Controls
             }
             // Without unique titles the given title is kept as is, so two tabs can show the same
             // text.
-            if (AssignUniqueTiles)
+            if (AssignUniqueTitles)
             {
                 page.Text = GetUniqueName(title);
             }
