@@ -23,7 +23,7 @@ namespace DALNORA
         /// <summary>
         /// If true then all file tabs are assigned a file name.  If it already exists in the tab collection a unique name is generated.
         /// </summary>
-        private bool _assingUniqueTitles = true;
+        private bool _assignUniqueTitles = true;
         /// <summary>
         /// A list of all the controls we are managing and their respective pages.
         /// </summary>
@@ -51,8 +51,8 @@ namespace DALNORA
         /// </summary>
         public bool AssignUniqueTitles
         {
-            get { return _assingUniqueTitles; }
-            set { _assingUniqueTitles = value; }
+            get { return _assignUniqueTitles; }
+            set { _assignUniqueTitles = value; }
         }
         /// <summary>
         /// Read only list of the managed controls for this UI.  Controls in this list 

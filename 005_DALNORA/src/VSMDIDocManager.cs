@@ -11,7 +11,7 @@ namespace DALNORA
     public class VSMDIDocManager : IControlManager
     {
         #region Fields
-        private bool _assingUniqueTitles = true;
+        private bool _assignUniqueTitles = true;
         protected List<string> _tabNames = new List<string>();
         protected Dictionary<Control, DockContainerItem> _controlToItemHash = new Dictionary<Control, DockContainerItem>();
         private List<Control> _managedControls;
@@ -28,8 +28,8 @@ namespace DALNORA
         #region Properties
         public bool AssignUniqueTitles
         {
-            get { return _assingUniqueTitles; }
-            set { _assingUniqueTitles = value; }
+            get { return _assignUniqueTitles; }
+            set { _assignUniqueTitles = value; }
         }
 
         public List<Control> ManagedControls

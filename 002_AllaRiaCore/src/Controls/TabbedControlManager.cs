@@ -16,7 +16,7 @@ namespace AllaRia.Core.Controls
         private bool _parentMenuItemPreviouslyExisted;
         private ToolStripSeparator _parentMenuSeparator;
         private ToolStripMenuItem[] _menuItems;
-        private bool _assingUniqueTitles = true;
+        private bool _assignUniqueTitles = true;
 
         public enum MenuCommands
         {
@@ -41,8 +41,8 @@ namespace AllaRia.Core.Controls
 
         public bool AssignUniqueTitles
         {
-            get { return _assingUniqueTitles; }
-            set { _assingUniqueTitles = value; }
+            get { return _assignUniqueTitles; }
+            set { _assignUniqueTitles = value; }
         }
 
         protected List<Control> _managedControls = new List<Control>();
