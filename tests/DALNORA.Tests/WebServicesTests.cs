@@ -290,7 +290,7 @@ namespace DALNORA.Tests
 			List<UDDIMatchingService> found = new List<UDDIMatchingService>();
 			RunWorkerCompletedEventArgs completed = null;
 			ManualResetEventSlim done = new ManualResetEventSlim();
-			UDDISearchWorkerWorker worker = new UDDISearchWorkerWorker();
+			UDDISearchWorker worker = new UDDISearchWorker();
 			worker.MatchFound += (s, e) => { lock (found) found.Add(e.Match); };
 			worker.RunWorkerCompleted += (s, e) => { completed = e; done.Set(); };
 			worker.RunWorkerAsync(new UDDISearchWorkerParams(

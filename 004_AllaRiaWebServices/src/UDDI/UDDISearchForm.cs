@@ -40,7 +40,7 @@ namespace AllaRia.WebServices.UDDI
         private UDDIRegistryList _registry;
 
         private bool _isSearching;
-        private UDDISearchWorkerWorker _currentWorker;
+        private UDDISearchWorker _currentWorker;
         private int _totalNumResults;
         private int _currentResCount;
 
@@ -500,7 +500,7 @@ namespace AllaRia.WebServices.UDDI
             parms.ExactMatch = chkExactMatch.Checked;
             parms.CaseSensitive = chkCaseSensitive.Checked;
 
-            _currentWorker = new UDDISearchWorkerWorker();
+            _currentWorker = new UDDISearchWorker();
             _currentWorker.RunWorkerCompleted += worker_RunWorkerCompleted;
             _currentWorker.ProgressChanged += worker_ProgressChanged;
             _currentWorker.MatchFound += worker_MatchFound;
@@ -521,7 +521,7 @@ namespace AllaRia.WebServices.UDDI
         }
 
         private void worker_ServiceListAvailable(object sender,
-            UDDISearchWorkerWorker.ServiceListAvailableEventArgs e)
+            UDDISearchWorker.ServiceListAvailableEventArgs e)
         {
             // Total used as the denominator of "Processing Match n/total". It stays zero until
             // this list arrives.
@@ -553,14 +553,14 @@ namespace AllaRia.WebServices.UDDI
         }
 
         private void worker_MatchFound(object sender,
-            UDDISearchWorkerWorker.MatchFoundEventArgs e)
+            UDDISearchWorker.MatchFoundEventArgs e)
         {
             // Worker events may arrive on a background thread, so the handler re-enters itself on
             // the UI thread before touching controls.
             if (this.InvokeRequired)
             {
-                UDDISearchWorkerWorker.MatchFoundEventHandler mfeh =
-                    new UDDISearchWorkerWorker.MatchFoundEventHandler(worker_MatchFound);
+                UDDISearchWorker.MatchFoundEventHandler mfeh =
+                    new UDDISearchWorker.MatchFoundEventHandler(worker_MatchFound);
                 this.Invoke(mfeh, sender, e);
                 return;
             }
@@ -572,12 +572,12 @@ namespace AllaRia.WebServices.UDDI
         }
 
         private void worker_InvalidMatchFound(object sender,
-            UDDISearchWorkerWorker.MatchFoundEventArgs e)
+            UDDISearchWorker.MatchFoundEventArgs e)
         {
             if (this.InvokeRequired)
             {
-                UDDISearchWorkerWorker.MatchFoundEventHandler mfeh =
-                    new UDDISearchWorkerWorker.MatchFoundEventHandler(worker_InvalidMatchFound);
+                UDDISearchWorker.MatchFoundEventHandler mfeh =
+                    new UDDISearchWorker.MatchFoundEventHandler(worker_InvalidMatchFound);
                 this.Invoke(mfeh, sender, e);
                 return;
             }

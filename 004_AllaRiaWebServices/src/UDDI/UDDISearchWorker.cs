@@ -38,7 +38,7 @@ namespace AllaRia.WebServices.UDDI
 	/// Searches a UDDI registry in the background: finds the services matching the criteria,
 	/// then reads each one's access point and WSDL location and reports it as a match.
 	/// </summary>
-	public class UDDISearchWorkerWorker : BaseWorker<UDDISearchWorkerParams>
+	public class UDDISearchWorker : BaseWorker<UDDISearchWorkerParams>
 	{
 		public class MatchFoundEventArgs : EventArgs
 		{
@@ -70,7 +70,7 @@ namespace AllaRia.WebServices.UDDI
 		public event MatchFoundEventHandler InvalidMatchFound;
 		public event ServiceListAvailableEventHandler ServiceListAvailable;
 
-		public UDDISearchWorkerWorker()
+		public UDDISearchWorker()
 		{
 			WorkerReportsProgress = true;
 			WorkerSupportsCancellation = true;
