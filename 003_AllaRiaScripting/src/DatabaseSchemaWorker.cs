@@ -15,7 +15,7 @@ namespace AllaRia.Scripting {
 		/// <summary>
 		/// Connection definition for the database
 		/// </summary>
-		public DBConnectionDef ConnectionDefintion;
+		public DBConnectionDef ConnectionDefinition;
 
 		/// <summary>
 		/// Separator char when the word list is built from schema information
@@ -58,7 +58,7 @@ namespace AllaRia.Scripting {
 		/// <param name="connDef"></param>
 		/// <param name="includeColumns"></param>
 		public DatabaseSchemaWorkerParams(DBConnectionDef connDef, bool includeColumns) {
-			ConnectionDefintion = connDef;
+			ConnectionDefinition = connDef;
 			IncludeColumns = includeColumns;
 		}
 	}
@@ -75,7 +75,7 @@ namespace AllaRia.Scripting {
 		/// <summary>
 		/// The connection definition that was used
 		/// </summary>
-		public DBConnectionDef ConnectionDefintion;
+		public DBConnectionDef ConnectionDefinition;
 
 		/// <summary>
 		/// Contains exception info if Success was false
@@ -113,13 +113,13 @@ namespace AllaRia.Scripting {
 			wordsTables.BeginUpdates();
 
 			try {
-				string providerName = ExecParams.ConnectionDefintion.ProviderName;
+				string providerName = ExecParams.ConnectionDefinition.ProviderName;
 				// Throws when the provider name is not registered; the outer catch then records it
 				// as the result's Error and Success stays false.
 				DbProviderFactory factory = DbProviderFactories.GetFactory(providerName);
 
 				using (DbConnection dbConn = factory.CreateConnection()) {
-					dbConn.ConnectionString = ExecParams.ConnectionDefintion.ConnectionString;
+					dbConn.ConnectionString = ExecParams.ConnectionDefinition.ConnectionString;
 					dbConn.Open();
 
 					DataTable schemaTables = dbConn.GetSchema("Tables");
