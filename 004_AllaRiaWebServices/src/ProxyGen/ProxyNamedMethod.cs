@@ -67,7 +67,7 @@ namespace AllaRia.WebServices.ProxyGen
 
 		#endregion
 
-		#region >> Task6 Overrides
+		#region >> Overrides
 		/// <summary>
 		/// Uses the same format as DisplayName.
 		/// </summary>
