@@ -316,11 +316,9 @@ namespace DALNORA
 		/// <returns></returns>
 		public bool IsDirty()
 		{
-			bool is_dirty = false;
 			// Reports data to save when a browser view is active, or when the visible formatted
 			// view is a data set editor that can save itself.
-			is_dirty = GetActiveBrowser() != null || (this.FormattedResults.Visible && this.FormattedResults is AllaRia.Core.Data.DataSetEditorControl);
-			return is_dirty;
+			return GetActiveBrowser() != null || (this.FormattedResults.Visible && this.FormattedResults is AllaRia.Core.Data.DataSetEditorControl);
 		}
 
 		/// <summary>

@@ -77,7 +77,7 @@ namespace AllaRia.Core.Controls
         {
             float progressVal = (value == null || value is DBNull) ? 0f : Convert.ToSingle(value);
             // The value is a percent, so 45 becomes 0.45.
-            float percentage = (float)progressVal / 100.0f;
+            float percentage = progressVal / 100.0f;
             
             // Removing ContentForeground lets the base draw the background, border and selection,
             // but not the image.

@@ -326,8 +326,8 @@ namespace AllaRia.Core.Controls.Collection
 			}
 
 			DynamicProps = new PropertyBag();
-			DynamicProps.GetValue +=new PropertySpecEventHandler(DynamicProps_GetValue);;
-			DynamicProps.SetValue +=new PropertySpecEventHandler(DynamicProps_SetValue);;
+			DynamicProps.GetValue +=new PropertySpecEventHandler(DynamicProps_GetValue);
+			DynamicProps.SetValue +=new PropertySpecEventHandler(DynamicProps_SetValue);
 			
 			string desc = string.Format("Value of the item of type: {0}", ot.Name);
             bool nullable = Utils.IsNullable(ot);
