@@ -465,9 +465,55 @@ namespace AllaRia.WebServices.UI
                 else
                 {
                     retVal = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                    // Outside the proxy namespace only the types the method's parameters can hold
+                    // are read; a null result would let the formatter load the type itself.
+                    if ((retVal == null) || !_allowedTypes.Contains(retVal))
+                    {
+                        throw new SerializationException("The parameter file holds a type that the method's parameters do not take: " + typeName);
+                    }
                 }
 
                 return retVal;
+            }
+
+            List<Type> _allowedTypes = new List<Type>();
+
+            /// <summary>
+            /// Lets the binder read a type that a parameter can hold, with its element, generic
+            /// argument and serialized field types.
+            /// </summary>
+            /// <param name="t">A parameter type</param>
+            public void AllowType(Type t)
+            {
+                if ((t == null) || _allowedTypes.Contains(t))
+                {
+                    return;
+                }
+                if (t.IsByRef)
+                {
+                    AllowType(t.GetElementType());
+                    return;
+                }
+
+                _allowedTypes.Add(t);
+                AllowType(t.GetElementType());
+                foreach (Type arg in t.GetGenericArguments())
+                {
+                    AllowType(arg);
+                }
+                if (t.IsSerializable && !typeof(ISerializable).IsAssignableFrom(t))
+                {
+                    for (Type b = t; b != null; b = b.BaseType)
+                    {
+                        foreach (FieldInfo fi in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            if (!fi.IsNotSerialized)
+                            {
+                                AllowType(fi.FieldType);
+                            }
+                        }
+                    }
+                }
             }
         }
 
@@ -490,8 +536,13 @@ namespace AllaRia.WebServices.UI
                 bool useBin = false;
                 try
                 {
-                    o = BasicObjectFile.Load(filename, new DynamicDLLBinder(
-                        WSBaseConnection.AssemblyTemporaryPath, customArgNamespace));
+                    DynamicDLLBinder binder = new DynamicDLLBinder(
+                        WSBaseConnection.AssemblyTemporaryPath, customArgNamespace);
+                    foreach (ParameterInfo pi in def.Parameters)
+                    {
+                        binder.AllowType(pi.ParameterType);
+                    }
+                    o = BasicObjectFile.Load(filename, binder);
                     useBin = true;
                 }
                 catch (Exception)
