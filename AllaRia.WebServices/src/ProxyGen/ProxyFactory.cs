@@ -319,8 +319,13 @@ namespace AllaRia.WebServices.ProxyGen
 			if (!createParams.RetrieveWSDL)
 				return;
 
-			System.Web.Services.Discovery.DiscoveryClientProtocol dcp = new System.Web.Services.Discovery.DiscoveryClientProtocol();
+			// The proxy server and the SSL setting apply here as they did to the WSDL retrieval.
+			System.Web.Services.Discovery.DiscoveryClientProtocol dcp = createParams.IgnoreSSLErrors ? new SSLIgnoringDiscoveryClient() : new System.Web.Services.Discovery.DiscoveryClientProtocol();
 			dcp.Credentials = createParams.Credentials.Create(createParams.WSDLLocation);
+			if (createParams.ProxyServer != null && createParams.ProxyServer.Enabled)
+			{
+				dcp.Proxy = createParams.ProxyServer.Create();
+			}
 			dcp.DiscoverAny(createParams.WSDLLocation.ToString());
 			dcp.ResolveAll();
 			foreach (object o in dcp.Documents.Values)
@@ -336,6 +341,22 @@ namespace AllaRia.WebServices.ProxyGen
 					Schemas.Add((XmlSchema)o);
 					ServiceDescImp.Schemas.Add((XmlSchema)o);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Discovery whose requests accept any server certificate.
+		/// </summary>
+		private class SSLIgnoringDiscoveryClient : System.Web.Services.Discovery.DiscoveryClientProtocol
+		{
+			protected override System.Net.WebRequest GetWebRequest(Uri uri)
+			{
+				System.Net.WebRequest req = base.GetWebRequest(uri);
+				if (req is System.Net.HttpWebRequest)
+				{
+					((System.Net.HttpWebRequest)req).ServerCertificateValidationCallback = new SSLBadCertValidator(true).VerifyWSDLCert;
+				}
+				return req;
 			}
 		}
 	}
