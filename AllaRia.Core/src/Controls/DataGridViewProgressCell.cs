@@ -61,6 +61,18 @@ namespace AllaRia.Core.Controls
             this.ValueType = typeof(float);            
         }
 
+        /// <summary>
+        /// Copies the bar settings too, so cells made from the column's template show them.
+        /// </summary>
+        public override object Clone()
+        {
+            DataGridViewProgressCell cell = (DataGridViewProgressCell)base.Clone();
+            cell.BarColor = this.BarColor;
+            cell.BarOutlineColor = this.BarOutlineColor;
+            cell.ShowIndeterminateProgress = this.ShowIndeterminateProgress;
+            return cell;
+        }
+
         private Color _barColor = Color.FromArgb(163, 189, 242);
         private Color _barOutlineColor = Color.Transparent;
 
