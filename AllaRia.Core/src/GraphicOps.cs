@@ -312,10 +312,7 @@ namespace AllaRia.Core
 					}
 					else
 					{
-						// On this straight-rectangle branch the gradient runs from
-						// interiorFillColor2 to interiorFillColor, while the rounded branch below
-						// runs from interiorFillColor to interiorFillColor2.
-						using (LinearGradientBrush b = new LinearGradientBrush(rectArea, interiorFillColor2, interiorFillColor, mode))
+						using (LinearGradientBrush b = new LinearGradientBrush(rectArea, interiorFillColor, interiorFillColor2, mode))
 						{
 							g.FillRectangle(b, rectArea);
 						}
