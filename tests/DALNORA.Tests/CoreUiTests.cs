@@ -294,5 +294,41 @@ namespace DALNORA.Tests
 			g.Dispose();
 			bmp.Dispose();
 		}
+
+		// A gradient runs from the first colour at the top to the second, with or without rounded corners.
+		[Fact]
+		public void RoundedAreaGradientStartsWithTheFirstColour()
+		{
+			foreach (int radius in new[] { 0, 2 })
+			{
+				using (Bitmap bmp = new Bitmap(20, 40))
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					GraphicOps.DrawRoundedArea(g, new Rectangle(0, 0, 20, 40), new Roundness(radius), Color.Transparent, 1, Color.Red, Color.Blue);
+					Color top = bmp.GetPixel(10, 3);
+					Assert.True(top.R > top.B, "radius " + radius + ": " + top);
+				}
+			}
+		}
+
+		// Bar settings made on the column reach the cells of the rows added after.
+		[Fact]
+		public void ProgressColumnSettingsReachItsCells()
+		{
+			using (DataGridView grid = new DataGridView())
+			{
+				DataGridViewProgressColumn column = new DataGridViewProgressColumn();
+				column.BarColor = Color.Red;
+				column.BarOutlineColor = Color.Blue;
+				column.ShowIndeterminateProgress = true;
+				grid.Columns.Add(column);
+				grid.Rows.Add(45f);
+
+				DataGridViewProgressCell cell = Assert.IsType<DataGridViewProgressCell>(grid.Rows[0].Cells[0]);
+				Assert.Equal(Color.Red, cell.BarColor);
+				Assert.Equal(Color.Blue, cell.BarOutlineColor);
+				Assert.True(cell.ShowIndeterminateProgress);
+			}
+		}
 	}
 }

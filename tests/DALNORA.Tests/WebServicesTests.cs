@@ -98,6 +98,51 @@ namespace DALNORA.Tests
 			Assert.Equal("Adds two integers.", methods["Add"]);
 		}
 
+		// With a proxy server set, the WSDL and the documents it is resolved from come through it.
+		[Fact]
+		public void RegisterThroughProxyServerReachesTheServiceByIt()
+		{
+			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			System.Net.HttpListener proxy = new System.Net.HttpListener();
+			proxy.Prefixes.Add("http://*:" + port + "/");
+			proxy.Start();
+			int proxied = 0;
+			System.Threading.Tasks.Task.Run(() =>
+			{
+				while (proxy.IsListening)
+				{
+					try
+					{
+						System.Net.HttpListenerContext ctx = proxy.GetContext();
+						Interlocked.Increment(ref proxied);
+						byte[] body = new System.Net.WebClient().DownloadData("http://127.0.0.1:" + _svc.Port + ctx.Request.Url.PathAndQuery);
+						ctx.Response.OutputStream.Write(body, 0, body.Length);
+						ctx.Response.Close();
+					}
+					catch (Exception) { }
+				}
+			});
+			try
+			{
+				WSDLConnection conn = new WSDLConnection();
+				conn.WSDLLocation = "http://dalnora-sample.invalid/SampleService.asmx?wsdl";
+				conn.ProxyServer = new ProxyServerInfo();
+				conn.ProxyServer.Enabled = true;
+				conn.ProxyServer.ServerAddress = "http://127.0.0.1:" + port;
+				conn.SetSetupParams(SetupParams());
+
+				Assert.True(conn.CreateWebService(false));
+				Assert.True(proxied >= 2);
+			}
+			finally
+			{
+				proxy.Close();
+			}
+		}
+
 		[Fact]
 		public void CallReturnsComputedResultWithSoapMessages()
 		{
@@ -246,6 +291,21 @@ namespace DALNORA.Tests
 			Exception ex = Assert.ThrowsAny<Exception>(() =>
 				ArgumentInputControl.LoadArgumentsFromFile(other, true, conn.ProxyDescriptor.Namespace, def));
 			Assert.Contains("does not match", ex.Message);
+			// A file holding a type that no parameter takes is refused before that type is read.
+			BasicObjectFile.Save(other, new object[] { new Marker() });
+			Marker.Read = false;
+			Assert.ThrowsAny<Exception>(() =>
+				ArgumentInputControl.LoadArgumentsFromFile(other, true, conn.ProxyDescriptor.Namespace, def));
+			Assert.False(Marker.Read);
+		}
+
+		[Serializable]
+		public class Marker
+		{
+			public static bool Read;
+
+			[System.Runtime.Serialization.OnDeserialized]
+			private void Done(System.Runtime.Serialization.StreamingContext context) { Read = true; }
 		}
 
 		public class TreeNode
